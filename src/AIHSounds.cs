@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections;
+
+public class AIHSounds : MonoBehaviour {
+
+    private AudioSource a;
+
+
+    public AudioClip moveSound;
+    public AudioClip[] damageSound;
+    public AudioClip[] detectSound;
+    public AudioClip[] dieSound;
+    public AudioClip attackSound;
+
+    private bool startDamageSound;
+    /// <summary>
+    /// Static, so all AIHSounds share it: at most one detect sound plays per 10 seconds across
+    /// every enemy.
+    /// </summary>
+    public static bool startDetectSound;
+
+    private void OnEnable()
+	{
+		a = gameObject.GetComponent<AudioSource>();
+	}
+
+
+    public void MoveSound()
+    {
+
+    }
+
+    public void DamageSound() {
+        if(!startDamageSound)
+            StartCoroutine("StartDamageSound");
+    }
+
+    /// <summary>
+    /// Cuts any current sound. Linear rolloff to 50 units and a spatial blend of 0.25 keep the
+    /// death sound audible at range.
+    /// </summary>
+    public void DieSound()
+    {
+        a.Stop();
+        int g = Random.Range(0, dieSound.Length);
+        a.rolloffMode = AudioRolloffMode.Linear;
+        a.spatialBlend = 0.25f;
+        a.maxDistance = 50;
+        a.PlayOneShot(dieSound[g]);
+    }
+
+    public void AttackSound()
+    {
+        a.PlayOneShot(attackSound);
+    }
+
+    public void DetectSound() {
+        if(!startDetectSound)
+            StartCoroutine("StartDetectSound");
+    }
+
+
+    /// <summary>
+    /// Limits each enemy to one damage sound per second.
+    /// </summary>
+    public IEnumerator StartDamageSound()
+    {
+        startDamageSound = true;
+        int g = Random.Range(0, damageSound.Length);
+        a.PlayOneShot(damageSound[g]);
+        yield return new WaitForSeconds(1);
+        startDamageSound = false;
+    }
+
+    public IEnumerator StartDetectSound()
+    {
+        startDetectSound = true;
+        int aa = Random.Range(0, detectSound.Length);
+        // Played from a separate new GameObject at the enemy's position instead of the enemy's own
+        // source.
+        AudioSource aaa = new GameObject { transform = { position = gameObject.transform.position } }.AddComponent<AudioSource>();
+        aaa.rolloffMode = AudioRolloffMode.Linear;
+        aaa.spatialBlend = 0.25f;
+        aaa.maxDistance = 50;
+        aaa.PlayOneShot(detectSound[aa]);
+
+        yield return new WaitForSeconds(10);
+        startDetectSound = false;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CoMScript : MonoBehaviour {
+	public Vector3 com=new Vector3(0,0,0);
+	
+	void Start () {
+		// This replaces the centre of mass the Rigidbody computed. com is in the body's local
+		// space.
+		GetComponent<Rigidbody>().centerOfMass = com;
+	}
+}

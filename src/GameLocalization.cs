@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class GameLocalization : MonoBehaviour {
+	[SerializeField]
+	public List<Cl> clList;
+	static GameLocalization cl = null;
+	static int cgl;
+	/// <summary>
+	/// Kept across scene loads. The most recently woken instance becomes the one used for lookups.
+	/// </summary>
+	public void Awake () {
+		cl = this;
+		cgl = MyGameSaver.CLanguage;
+		DontDestroyOnLoad (this.gameObject);
+	}
+	/// <summary>
+	/// Language codes 0 to 3 map to eng, ru, de and ch. Any other code gives an empty string.
+	/// </summary>
+	public static string GetCL(int aa) {
+		if (!cl) {
+			GameObject go = (GameObject)Instantiate (Resources.Load<GameObject> ("GameLocalization"));
+			cl = go.GetComponent<GameLocalization> ();
+		}
+		Cl a = cl.clList [aa];
+		string c = string.Empty;
+		if (cgl == 0) {
+			c = a.eng;
+		}
+		if (cgl == 1) {
+			c = a.ru;
+		}
+		if (cgl == 2) {
+			c = a.de;
+		}
+		if (cgl == 3) {
+			c = a.ch;
+		}
+		return c;
+	}
+	/// <summary>
+	/// Joins eng, ru and de with newlines. ch is left out.
+	/// </summary>
+	public static string GetAll(int aa) {
+		if (!cl) {
+			cl = Resources.Load<GameObject> ("GameLocalization").GetComponent<GameLocalization> ();
+		}
+		Cl a = cl.clList [aa];
+		string c = string.Empty;
+		c += a.eng;
+		c += "\n";
+		c += a.ru;
+		c += "\n";
+		c += a.de;
+		return c;
+	}
+}
+[System.Serializable]
+public class Cl {
+	[HideInInspector]
+	public string cid;
+	public string eng, ru, de, ch;
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+/// <summary>
+/// Spawn marker. Once the player is within spawnDistance, checked every second, it replaces itself
+/// with a random prefab from zList.
+/// </summary>
+public class ZType : MonoBehaviour
+{
+
+    public List<GameObject> zList;
+
+    private bool a;
+    private UnityAction aa;
+    private Transform myTransform;
+    private Transform playerTransform;
+    private bool setAa;
+    private float spawnDistance = 50;
+
+    private void Start()
+    {
+        // Skips polling if ActivateZ already ran before Start.
+        if (a) return;
+		spawnDistance = MyGameManager.instance.spawnDistance;
+        myTransform = transform;
+        playerTransform = PlayerHealth.instance.transform;
+        CheckSpawn();
+    }
+
+
+    public GameObject ActivateZ()
+    {
+        a = true;
+        GameObject g = Instantiate(zList[Random.Range(0, zList.Count)], transform.position, transform.rotation) as GameObject;
+		gameObject.transform.parent = null;
+        Destroy(gameObject);
+        // Passes on the onDie listener from SetStartOnDie. Destroy takes effect at frame end, so
+        // this line still runs.
+        if (setAa) g.GetComponent<AICControllerBase>().onDie.AddListener(aa);
+        return g;
+    }
+
+
+	public void CheckSpawn()
+	{
+		if(Vector3.Distance(myTransform.position, playerTransform.position) < spawnDistance)
+		{
+			ActivateZ();
+		}
+		else Invoke("CheckSpawn", 1);
+	}
+
+    public void SetStartOnDie(UnityAction aaa)
+    {
+        setAa = true;
+        aa = aaa;
+    }
+}
