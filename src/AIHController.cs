@@ -1,4 +1,5 @@
 using UnityEngine;
+using QuickPool;
 using System.Collections;
 
 /// <summary>

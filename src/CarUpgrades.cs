@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
 using System.Collections.Generic;
 
 public class CarUpgrades : MonoBehaviour {

@@ -1,0 +1,98 @@
+// Stand-ins for the car plug-ins as the scripts use them: the Standard Assets car controller, its AI
+// driver, audio and wheel effects (in the namespace the scripts' using directives name), Realistic
+// Car Controller's chase camera and a particle scaler. The player's car drives itself from MyCarInput,
+// an AI car drives toward its target; both move through their Rigidbody.
+using UnityEngine;
+
+namespace UnityStandardAssets.Vehicles.Car
+{
+    public class CarController : MonoBehaviour
+    {
+        [System.Serializable]
+        public class CarEngine
+        {
+            public float[] powerArray = { 0, 10, 20, 20, 20, 20, 20 };
+        }
+
+        public CarEngine engine = new CarEngine();
+        public float turnSpeed = 90, acceleration = 10;
+        bool active = true;
+        float speed;
+
+        public float TopSpeed
+        {
+            get { float top = 0; foreach (var p in engine.powerArray) top = Mathf.Max(top, p); return top; }
+        }
+
+        public void Active(bool a) { active = a; }
+
+        internal void Drive(float steer, float throttle, float top)
+        {
+            var body = GetComponent<Rigidbody>();
+            speed = Mathf.MoveTowards(speed, throttle * top, acceleration * Time.deltaTime);
+            transform.Rotate(0, steer * turnSpeed * Time.deltaTime * Mathf.Clamp(speed / 5, -1, 1), 0);
+            if (body) body.velocity = transform.forward * speed;
+        }
+
+        void FixedUpdate()
+        {
+            if (!active || GetComponent<CarAIControl>()) return;
+            Drive(MyCarInput.x, MyCarInput.y, TopSpeed);
+        }
+    }
+
+    public class CarAIControl : MonoBehaviour
+    {
+        Transform target;
+        float cautiousDistance;
+
+        public void SetTarget(Transform t) { target = t; }
+        public void SetCautiousMDistance(float d) { cautiousDistance = d; }
+
+        void FixedUpdate()
+        {
+            var car = GetComponent<CarController>();
+            if (!target || !car || !car.enabled) return;
+            Vector3 local = transform.InverseTransformPoint(target.position);
+            float distance = local.magnitude;
+            float top = cautiousDistance > 0 && distance < cautiousDistance ? car.TopSpeed * distance / cautiousDistance : car.TopSpeed;
+            car.Drive(Mathf.Clamp(local.x / Mathf.Max(distance, 0.01f) * 2, -1, 1), distance > 1 ? 1 : 0, top);
+        }
+    }
+
+    public class CarAudio : MonoBehaviour { }
+
+    public class WheelEffects : MonoBehaviour { }
+}
+
+public class RCCCarCamera : MonoBehaviour
+{
+    public static RCCCarCamera instance;
+    public float distance = 6, height = 2, heightOffset;
+    public float trailerDistance = 12;
+    float normalDistance;
+    bool trailerView;
+
+    void Awake() { instance = this; }
+
+    // The view for a car towing a trailer: pulled back to take in the trailer.
+    public void PCamera()
+    {
+        if (trailerView) return;
+        normalDistance = distance;
+        distance = trailerDistance;
+        trailerView = true;
+    }
+
+    public void CCamera()
+    {
+        if (!trailerView) return;
+        distance = normalDistance;
+        trailerView = false;
+    }
+}
+
+public class ParticleScaler : MonoBehaviour
+{
+    public float particleScale = 1;
+}
