@@ -20,10 +20,11 @@ public class SettingsScript : MonoBehaviour
     public List<UIButton> btnLRlist;
     public UIButton btnNewGame;
 
-    private void OnEnable()
+    private void Start()
     {
-        // Each arrow button calls the method with the same name as its GameObject, so the button
-        // names must match BtnLL, BtnCR and the rest.
+        // Registered once, as the panel is shown again each time settings open. Each arrow button
+        // calls the method with the same name as its GameObject, so the button names must match
+        // BtnLL, BtnCR and the rest.
         foreach (UIButton b in btnLRlist)
             b.onClick.Add(new EventDelegate(this, b.gameObject.name));
 
