@@ -140,7 +140,7 @@ public class AICController : AICControllerBase
 			if (hit.collider.CompareTag("Player")){
 				Quaternion hitRot = Quaternion.FromToRotation(Vector3.up, hit.normal);					
 				QuickPool.PoolsManager.Spawn("ImpactMetal10", hit.point + hit.normal * 0.001f, hitRot);
-				playerTransform.gameObject.SendMessage("ApplyDamage",aiDamage);
+				playerTransform.gameObject.SendMessage("ApplyDamage",(int)aiDamage);
 				Debug.Log(aiDamage +" "+ tochnost,gameObject);
 			}
 			Debug.Log(hit.collider.gameObject.name,gameObject);

@@ -165,7 +165,7 @@ public class AIHController : AICControllerBase
 
 		SetSpeed(aiSpeed);
 
-        int d = 1;
+        int d = MyGameSaver.CDifficulty;
         if (d == 0)
         {
             aiHealth = (int)(aiHealth * MyGameManager.instance.aiHealthEasy);

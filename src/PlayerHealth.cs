@@ -153,6 +153,8 @@ public class PlayerHealth : MonoBehaviour
 
     public void RestartHealth()
     {
+        currentHealth = health;
+        SetHealth();
     }
 
     void OnDisable()
