@@ -76,6 +76,11 @@ namespace UnityEngine
             get
             {
                 Vector3 f = this * Vector3.forward, u = this * Vector3.up;
+                if (Mathf.Abs(f.y) > 0.9999f)
+                {
+                    float s = f.y < 0 ? 1 : -1;
+                    return new Vector3(f.y < 0 ? 90 : 270, ((float)(Math.Atan2(s * u.x, s * u.z) * 180 / Math.PI) + 360) % 360, 0);
+                }
                 float ex = (float)(Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * 180 / Math.PI);
                 float ey = (float)(Math.Atan2(f.x, f.z) * 180 / Math.PI);
                 Vector3 r0 = Euler(ex, ey, 0) * Vector3.up;

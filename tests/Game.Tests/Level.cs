@@ -30,7 +30,9 @@ public static class Level
             var car = Node(name);
             car.tag = "Player";
             car.AddComponent<Rigidbody>();
-            car.AddComponent<BoxCollider>().size = new Vector3(2, 1, 4);
+            var body = car.AddComponent<BoxCollider>();
+            body.size = new Vector3(2, 2, 4);
+            body.center = new Vector3(0, 0.5f, 0);
             car.AddComponent<AudioSource>().playOnAwake = false;
             var health = car.AddComponent<PlayerHealth>();
             health.dieSound = new AudioClip("Die", 1);
@@ -136,7 +138,8 @@ public static class Level
             Node<ParticleSystem>("Flash", attack.transform);
             Node<NavMeshAgent>("NavAgentObject", c.transform);
             Node("ShootPoint", c.transform).transform.localPosition = new Vector3(0, 1, 2.5f);
-            Model(Node("Chassis", c.transform).transform, "Driver");
+            var chassis = Node<MeshRenderer>("Chassis", c.transform).transform;
+            Model(chassis, "Driver");
             Node<WheelCollider>("Wheel", Node("Wheel Colliders", c.transform).transform);
             Node("MapObjects", c.transform);
             var ai = c.AddComponent<T>();
