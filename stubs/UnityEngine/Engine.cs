@@ -343,10 +343,15 @@ namespace UnityEngine
             return found;
         }
 
+        // As in Unity, an exception in a message is logged and the frame goes on.
         static object Invoke(Component target, MethodInfo m, object value)
         {
             try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value }); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError(e.InnerException);
+                return null;
+            }
         }
 
         // Calls a message method by name, private or inherited; absent methods are skipped.
@@ -372,6 +377,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -385,7 +391,10 @@ namespace UnityEngine
 
         static void Step(Coroutine c)
         {
-            if (!c.routine.MoveNext()) { coroutines.Remove(c); return; }
+            bool more;
+            try { more = c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogError(e); more = false; }
+            if (!more) { coroutines.Remove(c); return; }
             object y = c.routine.Current;
             c.resumeFrame = Time.frameCount + 1;
             c.realtime = y is WaitForSecondsRealtime;
