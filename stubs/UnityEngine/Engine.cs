@@ -229,7 +229,11 @@ namespace UnityEngine
 
         static void SleepTree(GameObject go)
         {
-            foreach (var c in go.components.ToArray()) Sleep(c);
+            foreach (var c in go.components.ToArray())
+            {
+                Sleep(c);
+                if (c is Collider col) Physics.Forget(col);
+            }
             foreach (var child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) SleepTree(child.gameObject);
         }

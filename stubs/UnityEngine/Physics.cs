@@ -19,7 +19,16 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        [SerializeField] bool enabledField = true;
+        public bool isTrigger;
+
+        // A collider taken out of play forgets its contacts, so it meets them anew when it is back.
+        public bool enabled
+        {
+            get { return enabledField; }
+            set { if (!value) Physics.Forget(this); enabledField = value; }
+        }
+
         public float contactOffset = 0.01f;
         public Vector3 center;
 
@@ -101,6 +110,8 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         internal static void Reset() { touching.Clear(); }
+
+        internal static void Forget(Collider c) { touching.RemoveWhere(p => p.Item1 == c || p.Item2 == c); }
 
         static IEnumerable<Collider> All()
         {

@@ -50,6 +50,11 @@ public class LevelTests : World
         Engine.Seconds(1);
         Assert.Equal("95 m", GameObject.Find("Label(Clone)").GetComponent<GUIText>().text);
         Assert.Equal(Car.transform.position, Object.FindObjectOfType<ShadowScripr>().transform.position);
+
+        Open(scene: () => Object.Instantiate(PlayerCar("SceneCar")));
+        Assert.Equal("SceneCar(Clone)", Car.name);
+        Assert.Single(Object.FindObjectsOfType<PlayerHealth>());
+        Assert.Equal(6f, RCCCarCamera.instance.distance);
     }
 
     [Fact]
@@ -105,6 +110,30 @@ public class LevelTests : World
         Object.Destroy(Car);
         Engine.Frame();
         Assert.Equal(0, MyGameSaver.LoadCBullets(0, 0));
+    }
+
+    [Fact]
+    public void TheFlameBurnsAndTheRocketBlasts()
+    {
+        MyGameSaver.SaveSelectedCar(0, new CarInfo { cu = new[] { 1, -1, -1, -1, -1 } });
+        AIController z = null;
+        Open(scene: () => { z = Spawn<AIController>(Zombie(), new Vector3(0, 0, 5)); z.aiHealth = 30; });
+        var fire = Object.FindObjectOfType<BtnFire>();
+        Engine.Press(fire, true);
+        Engine.Seconds(1);
+        Assert.InRange(z.aiHealth, 20, 28);
+        Engine.Press(fire, false);
+        Engine.Frame();
+        Assert.False(Gun.GetComponentInChildren<FireBulletScript>(true).gameObject.activeSelf);
+
+        MyGameSaver.SaveSelectedCar(0, new CarInfo { cu = new[] { 4, -1, -1, -1, -1 } });
+        Open(scene: () => { z = Spawn<AIController>(Zombie(), new Vector3(0, 0, 25)); z.aiHealth = 500; });
+        Engine.Press(Object.FindObjectOfType<BtnFire>(), true);
+        Engine.Frames(3);
+        Engine.Press(Object.FindObjectOfType<BtnFire>(), false);
+        Assert.NotNull(Object.FindObjectOfType<PhysicBulletScript>());
+        Engine.Seconds(1.5f);
+        Assert.InRange(z.aiHealth, 375, 400);
     }
 
     [Fact]

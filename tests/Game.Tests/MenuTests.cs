@@ -71,6 +71,12 @@ public class MenuTests : World
         Assert.Equal("$11300", g.textMoney.text);
         Engine.Click(g.btnPlay);
         Loaded("SelectLevelScene");
+
+        Level.Open();
+        Assert.Equal("PlayerCar2(Clone)", Level.Car.name);
+        var parts = Level.Car.GetComponentInChildren<CarUpgrades>();
+        Assert.True(parts.engineList[0].activeSelf && parts.weaponList[0].activeSelf);
+        Assert.Equal(150, Level.Gun.bullets);
     }
 
     static SelectLevelSceneScript SelectLevel()
