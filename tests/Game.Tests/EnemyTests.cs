@@ -3,14 +3,10 @@ using UnityEngine;
 using Xunit;
 using static Level;
 using static Scenes;
+using static LevelTests;
 
 public class EnemyTests : World
 {
-    static T Spawn<T>(GameObject prefab, Vector3 at) where T : Component
-    {
-        return Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<T>();
-    }
-
     [Fact]
     public void ZombiesChaseAttackOnTheirAnimationEventsAndDie()
     {

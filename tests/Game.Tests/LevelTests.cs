@@ -17,7 +17,7 @@ public class LevelTests : World
         return m.AddComponent<T>();
     }
 
-    static T Spawn<T>(GameObject prefab, Vector3 at) where T : Component
+    public static T Spawn<T>(GameObject prefab, Vector3 at) where T : Component
     {
         return Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<T>();
     }

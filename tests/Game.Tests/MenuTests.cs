@@ -6,8 +6,6 @@ using static Scenes;
 
 public class MenuTests : World
 {
-    static void Empty(string name, int index) { Engine.AddScene(name, index, () => Loader()); }
-
     [Fact]
     public void GarageBuysCarsUpgradesAndWeaponUpgrades()
     {

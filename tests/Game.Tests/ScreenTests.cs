@@ -6,8 +6,6 @@ using static Scenes;
 
 public class ScreenTests : World
 {
-    static void Empty(string name, int index) { Engine.AddScene(name, index, () => Loader()); }
-
     static MainMenuSceneScript Menu()
     {
         Register();

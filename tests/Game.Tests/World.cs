@@ -29,6 +29,8 @@ public abstract class World : IDisposable
         File.Delete(PlayerPrefs.path);
     }
 
+    protected static void Empty(string name, int index) { Engine.AddScene(name, index, () => Scenes.Loader()); }
+
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     // Runs frames until the scene that is loading is up.
