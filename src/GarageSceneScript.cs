@@ -167,17 +167,25 @@ public class GarageSceneScript : MonoBehaviour
         CarInfo selected = MyGameSaver.GetSelectedCar(c);
         selected.cu[cu] = cl;
         MyGameSaver.SaveSelectedCar(c, selected);
-        cars[c].SetUpgredeLevel(cu, cl);
         ShowCar();
     }
 
     /// <summary>
-    /// The next upgrade of the installed weapon. Levels run 0 to 2, and below 0 there is none yet.
+    /// The installed weapon w and its upgrade level. Levels run 0 to 2, and below 0 there is none yet.
+    /// </summary>
+    private int WeaponLevel(out int w)
+    {
+        w = MyGameSaver.GetSelectedCar(c).cu[0];
+        return Mathf.Max(MyGameSaver.LoadWeaponUpgrade(c, w), -1);
+    }
+
+    /// <summary>
+    /// The next upgrade of the installed weapon.
     /// </summary>
     private void ShowWeaponUpgrade()
     {
-        int w = MyGameSaver.GetSelectedCar(c).cu[0];
-        int level = Mathf.Max(MyGameSaver.LoadWeaponUpgrade(c, w), -1);
+        int w;
+        int level = WeaponLevel(out w);
         btnBuyW.gameObject.SetActive(w >= 0 && level < 2);
         if (w < 0 || level >= 2)
             return;
@@ -189,8 +197,8 @@ public class GarageSceneScript : MonoBehaviour
 
     public void BtnBuyW()
     {
-        int w = MyGameSaver.GetSelectedCar(c).cu[0];
-        int level = Mathf.Max(MyGameSaver.LoadWeaponUpgrade(c, w), -1);
+        int w;
+        int level = WeaponLevel(out w);
         if (w < 0 || level >= 2)
             return;
         int price = gs.upgradesWList[w].GetUItem(level + 1).uLevelPrice;

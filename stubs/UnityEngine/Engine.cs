@@ -324,13 +324,7 @@ namespace UnityEngine
             }
             if (!unawoken.Contains(copy)) unawoken.Add(copy);
             foreach (var child in source.transform.children)
-            {
-                var cc = CloneTree(child.gameObject, map);
-                cc.transform.SetParent(copy.transform, false);
-                cc.transform.localPosition = child.localPosition;
-                cc.transform.localRotation = child.localRotation;
-                cc.transform.localScale = child.localScale;
-            }
+                CloneTree(child.gameObject, map).transform.SetParent(copy.transform, false);
             return copy;
         }
 

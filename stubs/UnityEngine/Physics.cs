@@ -113,17 +113,16 @@ namespace UnityEngine
 
         internal static void Forget(Collider c) { touching.RemoveWhere(p => p.Item1 == c || p.Item2 == c); }
 
-        static IEnumerable<Collider> All()
-        {
-            return Engine.sceneObjects.ToArray().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Takes && !(c is WheelCollider));
-        }
+        static T[] Each<T>() { return Engine.sceneObjects.ToArray().SelectMany(g => g.components.OfType<T>()).ToArray(); }
+
+        static IEnumerable<Collider> All() { return Each<Collider>().Where(c => c.Takes && !(c is WheelCollider)); }
 
         internal static void Step(float dt)
         {
-            foreach (var agent in Engine.sceneObjects.ToArray().SelectMany(g => g.components.OfType<NavMeshAgent>()).ToArray()) agent.Step(dt);
-            foreach (var body in Engine.sceneObjects.ToArray().SelectMany(g => g.components.OfType<Rigidbody>()).ToArray())
+            foreach (var agent in Each<NavMeshAgent>()) agent.Step(dt);
+            foreach (var body in Each<Rigidbody>())
                 if (body.gameObject.activeInHierarchy && body.constraints != RigidbodyConstraints.FreezeAll) body.transform.position += body.velocity * dt;
-            foreach (var joint in Engine.sceneObjects.ToArray().SelectMany(g => g.components.OfType<ConfigurableJoint>()).ToArray())
+            foreach (var joint in Each<ConfigurableJoint>())
             {
                 var held = joint.connectedBody;
                 if (!held || !joint.gameObject.activeInHierarchy) continue;
