@@ -10,9 +10,13 @@ public class BtnStoreScript : MonoBehaviour {
 	public bool isCons=false;
 	bool btnSisabled=false;
 	
-	void OnEnable()
+	void Start()
 	{
 		gameObject.GetComponent<UIButton>().onClick.Add(new EventDelegate(BtnBuy));
+	}
+
+	void OnEnable()
+	{
 		CheckP(mId.ToString());
 	}
 	

@@ -22,6 +22,7 @@ public class GameLocalization : MonoBehaviour {
 			GameObject go = (GameObject)Instantiate (Resources.Load<GameObject> ("GameLocalization"));
 			cl = go.GetComponent<GameLocalization> ();
 		}
+		cgl = MyGameSaver.CLanguage;
 		Cl a = cl.clList [aa];
 		string c = string.Empty;
 		if (cgl == 0) {

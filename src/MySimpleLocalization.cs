@@ -2,19 +2,11 @@ using UnityEngine;
 
 public class MySimpleLocalization : MonoBehaviour
 {
-    private static int _cgl = -1;
-
     public static int cgl
     {
         get
         {
-            // The language is read once and cached, so a later change to CLanguage does not reach
-            // it.
-            if (_cgl == -1)
-            {
-                _cgl = MyGameSaver.CLanguage;
-            }
-            return _cgl;
+            return MyGameSaver.CLanguage;
         }
     }
 

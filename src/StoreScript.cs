@@ -56,13 +56,10 @@ public class StoreScript : MonoBehaviour
 
     public void BtnBack()
     {
-        // With restartLevel set, the garage scene is reloaded, and only while it is active.
-        // Otherwise the store's parent object is destroyed.
-        if (restartLevel)
-        {
-            if (SceneManager.GetActiveScene().name == "GarageScene")
-                MyLevelLoader.LoadLevel("GarageScene");
-        }
+        // With restartLevel set in the garage scene, the garage is reloaded. Otherwise the store's
+        // parent object is destroyed.
+        if (restartLevel && SceneManager.GetActiveScene().name == "GarageScene")
+            MyLevelLoader.LoadLevel("GarageScene");
         else
             Destroy(gameObject.transform.parent.gameObject);
     }

@@ -85,12 +85,27 @@ public class ScreenTests : World
         Engine.Frames(3);
         Assert.Equal("MainMenuScene", Scene);
 
+        Engine.AddResource("GameLocalization", Engine.Asset(() =>
+        {
+            var l = Node<GameLocalization>("GameLocalization");
+            l.clList.Add(new Cl { eng = "Wasted", ru = "Потрачено" });
+            return l.gameObject;
+        }));
+        Assert.Equal("Wasted", GameLocalization.GetCL(0));
+        Engine.AddScene("MainMenuScene", 1, () =>
+        {
+            MainMenu();
+            var loc = GameObject.Find("BtnContinue").GetComponentInChildren<UILabel>().gameObject.AddComponent<MySimpleLocalization>();
+            loc.textRus = "Продолжить";
+        });
         Engine.Click(menu.btnSettings);
         Click("BtnLR");
         Click("BtnBack");
         Assert.Equal(1, MyGameSaver.CLanguage);
         Assert.True(Engine.Until(() => !menu, 10));
-        Assert.NotNull(Object.FindObjectOfType<MainMenuSceneScript>());
+        menu = Object.FindObjectOfType<MainMenuSceneScript>();
+        Assert.Equal("Продолжить", menu.btnContinue.GetComponentInChildren<UILabel>().text);
+        Assert.Equal("Потрачено", GameLocalization.GetCL(0));
     }
 
     [Fact]
@@ -156,8 +171,12 @@ public class ScreenTests : World
         Engine.Click(store.btnL);
         Assert.True(store.panelSList[0].activeSelf);
 
+        Engine.Frame();
+        int flows = 0;
+        UM_InAppPurchaseManager.Client.OnPurchaseFinished += r => flows++;
         var m1 = store.GetComponentsInChildren<BtnStoreScript>().First(b => b.mId == BtnStoreScript.BuyItems.m1);
         Engine.Click(m1);
+        Assert.Equal(1, flows);
         Assert.Equal(100, MyGameSaver.PlayerMoney);
         UM_InAppPurchaseManager.Client.ApproveNextPurchase();
         Engine.Click(m1);
@@ -172,12 +191,9 @@ public class ScreenTests : World
         Assert.False(m.GetComponent<UIButton>().enabled);
         Assert.True(store.restartLevel);
         Engine.Click(store.btnBack);
-        Assert.Equal("MainMenuScene", Scene);
-
-        store.restartLevel = false;
-        Engine.Click(store.btnBack);
         Engine.Frame();
         Assert.False(store);
+        Assert.Equal("MainMenuScene", Scene);
 
         Engine.Click(menu.btnStore);
         Engine.Frame();
@@ -185,6 +201,7 @@ public class ScreenTests : World
         var noads = store.GetComponentsInChildren<BtnStoreScript>(true).First(b => b.mId == BtnStoreScript.BuyItems.noads);
         Assert.True(store.GetComponentsInChildren<BtnStoreScript>().First(b => b.mId == BtnStoreScript.BuyItems.m2).GetComponent<UIButton>().enabled == false);
         Engine.Click(store.btnR);
+        Engine.Frame();
         Engine.Click(noads);
         Assert.Equal(-1, MyGameSaver.BuyNoAds);
         Assert.True(noads.GetComponent<UIButton>().enabled);

@@ -19,8 +19,6 @@ public abstract class World : IDisposable
         UM_AdManager.interstitialsShown = 0;
         UnityEngine.Advertisements.Advertisement.shown = 0;
         MyLevelLoader.comixLevelGarage = false;
-        // A new run reads the language afresh.
-        typeof(MySimpleLocalization).GetField("_cgl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
     }
 
     public void Dispose()
