@@ -79,9 +79,8 @@ public class Mission12 : MissionBase
         if (!setAITarget)
         {
             setAITarget = true;
-            foreach (GameObject g in ais)
+            foreach (Mission12AI g in FindObjectsOfType<Mission12AI>())
             {
-                // Uses the objects stored in ais, not the ones ActivateZ returned.
                 g.GetComponent<AICController>().fallowTarget = null;
             }
         }

@@ -91,6 +91,7 @@ public class MissionAdditive : MissionBase
 	public void DoneAdditiveMission()
 	{
 		FindObjectOfType<MusicScript>().StartLevelMusic();
+		MyGameManager.instance.currentMission = null;
 		PreDoneMission();
 		
 		MyGameSaver.SaveMissionAdditive(cmId);

@@ -31,7 +31,7 @@ public abstract class MissionBase : MonoBehaviour
 
     /// <summary>
     /// activeM stops the start panel from reopening while the mission runs. The listener is added
-    /// on every entry, and StartMission clears it.
+    /// on every entry; StartMission clears it, and so does a cancel.
     /// </summary>
     public void OnTriggerEnter(Collider other)
     {
@@ -78,6 +78,7 @@ public abstract class MissionBase : MonoBehaviour
     public void DoneMission()
     {
         MyGameManager.instance.mStart = false;
+        MyGameManager.instance.currentMission = null;
         MyAdmobScript.ShowAd();
         PreDoneMission();
 

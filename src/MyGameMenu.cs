@@ -74,6 +74,7 @@ public class MyGameMenu : MyGameMenuBase
     public void BtnMCancel()
     {
         PauseGame(false);
+        onMStart.RemoveAllListeners();
         HidePanel("PanelMission");
     }
 

@@ -72,6 +72,15 @@ public class LateMissionTests : Missions
         Assert.Equal("CMain", truck.name);
         Assert.True(truck.transform.position.z > Spot.z + 2);
         Assert.NotNull(Object.FindObjectOfType<Mission12AI>());
+        var raider = Object.FindObjectOfType<Mission12AI>().GetComponent<AICController>();
+        raider.fallowTarget = truck.transform;
+        var log = new System.IO.StringWriter();
+        var output = System.Console.Out;
+        System.Console.SetOut(log);
+        raider.SendMessage("GetDamage", 1);
+        System.Console.SetOut(output);
+        Assert.DoesNotContain("Error", log.ToString());
+        Assert.Null(raider.fallowTarget);
         truck.transform.position = Spot + new Vector3(10, 0, 200);
         Engine.Frames(2);
         Done(12);

@@ -68,6 +68,24 @@ public class MissionTests : Missions
     }
 
     [Fact]
+    public void ACancelledStartIsForgottenAndADoneMissionIsNotPlayedAgain()
+    {
+        var prefab = Engine.Asset(() => LevelTests.Mission<Mission5>(null, "Mission_5").gameObject);
+        var m = Woman(50, Enumerable.Repeat(prefab, 5).ToList(), true);
+        Assert.Single(Object.FindObjectsOfType<UIProgressBar>());
+        Kill(3);
+        Done(5);
+        Assert.Equal(1000, LevelScores.getT);
+        int money = MyGameSaver.PlayerMoney;
+        Click("BtnMCContinue");
+        Click("BtnPause");
+        Click("BtnToBase");
+        Engine.Frame();
+        Assert.True(m);
+        Assert.Equal(money, MyGameSaver.PlayerMoney);
+    }
+
+    [Fact]
     public void AfterMissionTenContinueGoesToLevelSelectAndGarageGoesHome()
     {
         var m = Play<Mission9>(10, s =>
@@ -202,7 +220,7 @@ public class MissionTests : Missions
         Failed();
     }
 
-    static Mission5 Woman(int time)
+    static Mission5 Woman(int time, List<GameObject> prefabs = null, bool cancel = false)
     {
         return Play<Mission5>(5, m =>
         {
@@ -215,7 +233,7 @@ public class MissionTests : Missions
             Node<Animator>("Model", m.woman.transform);
             Node("arrow_2", m.woman.transform);
             m.womanSounds = new List<AudioClip> { new AudioClip("Help", 1), new AudioClip("Save me", 2) };
-        });
+        }, prefabs, cancel);
     }
 
     [Fact]

@@ -12,8 +12,9 @@ public abstract class Missions : World
 {
     protected static readonly Vector3 Spot = new Vector3(0, 0, 30);
 
-    // Opens the level with the mission as Mission_id, the current story mission, and starts it.
-    protected static T Play<T>(int id, Action<T> setup, List<GameObject> prefabs = null) where T : Component
+    // Opens the level with the mission as Mission_id, the current story mission, and starts it;
+    // with `cancel`, the first offer is cancelled and the car drives out and back in first.
+    protected static T Play<T>(int id, Action<T> setup, List<GameObject> prefabs = null, bool cancel = false) where T : Component
     {
         MyGameSaver.CMission = id;
         MyGameSaver.PlayerMoney = 0;
@@ -25,6 +26,12 @@ public abstract class Missions : World
             setup(m);
         }, null, prefabs);
         DriveTo(Spot);
+        if (cancel)
+        {
+            Click("BtnMCancel");
+            DriveTo(Vector3.zero);
+            DriveTo(Spot);
+        }
         Assert.True(Shown("PanelMission"));
         Click("BtnMStart");
         Engine.Frame();
