@@ -109,6 +109,7 @@ public class AIController : AICControllerBase {
 	{
 		if(!firstStart) return;
 		Awake1();
+		distance = Vector3.Distance(aiTransform.position, targetTransform.position);
 		SetAI();
 		firstStart = false;
 	}
@@ -242,6 +243,7 @@ public class AIController : AICControllerBase {
     public override void AAttack()
     {
 		if (startDestroy) return;
+		distanceToObstacle = Vector3.Distance(attackObject.position, targetCollider.ClosestPointOnBounds(attackObject.position));
 		if (distanceToObstacle <= attackRange + 0.2f && !getDamage)
 			aiTarget.SendMessage("ApplyDamage", aiDamage);
 		getDamage = false;

@@ -73,6 +73,7 @@ public class AIHController : AICControllerBase
     private void Start()
 	{
 		Awake1();
+        distance = Vector3.Distance(aiTransform.position, targetTransform.position);
         SetAnim();
 		SetSpeed(aiSpeed);
         attackObject = gameObject.transform.FindChild("attackObject");

@@ -14,10 +14,10 @@ public class AIHSounds : MonoBehaviour {
 
     private bool startDamageSound;
     /// <summary>
-    /// Static, so all AIHSounds share it: at most one detect sound plays per 10 seconds across
-    /// every enemy.
+    /// Static, so all AIHSounds share it: the time of the last detect sound, so at most one plays
+    /// per 10 seconds across every enemy.
     /// </summary>
-    public static bool startDetectSound;
+    public static float detectSoundTime = -10;
 
     private void OnEnable()
 	{
@@ -55,8 +55,8 @@ public class AIHSounds : MonoBehaviour {
     }
 
     public void DetectSound() {
-        if(!startDetectSound)
-            StartCoroutine("StartDetectSound");
+        if(Time.time >= detectSoundTime + 10)
+            StartDetectSound();
     }
 
 
@@ -72,9 +72,9 @@ public class AIHSounds : MonoBehaviour {
         startDamageSound = false;
     }
 
-    public IEnumerator StartDetectSound()
+    public void StartDetectSound()
     {
-        startDetectSound = true;
+        detectSoundTime = Time.time;
         int aa = Random.Range(0, detectSound.Length);
         // Played from a separate new GameObject at the enemy's position instead of the enemy's own
         // source.
@@ -83,8 +83,5 @@ public class AIHSounds : MonoBehaviour {
         aaa.spatialBlend = 0.25f;
         aaa.maxDistance = 50;
         aaa.PlayOneShot(detectSound[aa]);
-
-        yield return new WaitForSeconds(10);
-        startDetectSound = false;
     }
 }

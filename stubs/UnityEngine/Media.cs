@@ -99,7 +99,18 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] materials = { new Material() };
-        public bool isVisible { get { return false; } }
+        // Seen while its position lies inside the viewport of an enabled camera, in front of it.
+        public bool isVisible
+        {
+            get
+            {
+                return enabled && gameObject.activeInHierarchy && Object.FindObjectsOfType<Camera>().Any(c =>
+                {
+                    Vector3 v = c.WorldToViewportPoint(transform.position);
+                    return c.enabled && v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+                });
+            }
+        }
         public Material material { get { return materials[0]; } set { materials[0] = value; } }
     }
 

@@ -11,11 +11,16 @@ public class EnemyTests : World
     public void ZombiesChaseAttackOnTheirAnimationEventsAndDie()
     {
         MyGameSaver.PlayerMoney = 0;
-        AIController z = null;
-        Open(scene: () => z = Spawn<AIController>(Zombie(), new Vector3(0, 0, 12)));
+        AIController z = null, far = null;
+        Open(scene: () =>
+        {
+            z = Spawn<AIController>(Zombie(), new Vector3(0, 0, 12));
+            far = Spawn<AIController>(Zombie(), new Vector3(0, 0, 60));
+        });
         Assert.True(z.GetComponent<AudioSource>().isPlaying);
         Engine.Seconds(5);
         Assert.True(z.transform.position.z < 5);
+        Assert.Equal(60, far.transform.position.z);
         var anim = z.GetComponentInChildren<Animator>();
         Assert.Equal(3, anim.GetInteger("a"));
         anim.SendMessage("AAttack");
@@ -26,6 +31,9 @@ public class EnemyTests : World
         Assert.Equal(75, PlayerHealth.instance.currentHealth);
         anim.SendMessage("ADamage");
         Assert.Equal(2.5f, z.GetComponent<NavMeshAgent>().speed);
+        DriveTo(new Vector3(0, 0, -20));
+        anim.SendMessage("AAttack");
+        Assert.Equal(75, PlayerHealth.instance.currentHealth);
         int died = 0;
         z.onDie.AddListener(() => died++);
         z.GetDamage(50);
@@ -35,6 +43,9 @@ public class EnemyTests : World
         Assert.Equal(25, MyGameSaver.PlayerMoney);
         Assert.Equal(1, LevelScores.getK);
         Engine.Seconds(4);
+        Assert.True(z);
+        Camera.main.transform.position = new Vector3(0, 3, 100);
+        Engine.Seconds(1);
         Assert.False(z);
     }
 
@@ -65,7 +76,11 @@ public class EnemyTests : World
 
         MyGameSaver.CDifficulty = 0;
         Open(scene: () => s = Spawn<AIHController>(Shooter(), new Vector3(0, 0, 60)));
+        Assert.False(s.GetComponentInChildren<Animator>().enabled);
+        System.Func<bool> detectSound = () => Object.FindObjectsOfType<AudioSource>().Any(a => a.name == "New Game Object" && a.transform.parent == null);
+        Engine.Seconds(4);
         s.GetDamage(1);
+        Assert.True(detectSound());
         Assert.Equal(29, s.aiHealth);
         Assert.Equal(7, s.aiDamage);
     }

@@ -299,7 +299,7 @@ public class LevelTests : World
         Assert.Equal(100 - 30 - 2, PlayerHealth.instance.currentHealth);
         Assert.True(first.booParticle.activeSelf && !first.booModel.activeSelf);
         Assert.True(second.booParticle.activeSelf);
-        Assert.Equal(500 - 95 - 48, z.aiHealth);
+        Assert.Equal(500 - 95 - 47, z.aiHealth);
         Engine.Seconds(4);
         Assert.False(first);
 

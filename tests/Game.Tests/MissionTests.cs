@@ -206,7 +206,7 @@ public class MissionTests : Missions
     public void Mission4BlowUpTheBombsInTime()
     {
         var m = Bombs(50);
-        var z = Object.Instantiate(Zombie(), new Vector3(3, 0, 80), Quaternion.identity).GetComponent<AIController>();
+        var z = Object.Instantiate(Zombie(), new Vector3(3, 0, 78), Quaternion.identity).GetComponent<AIController>();
         z.aiHealth = 500;
         Engine.Frames(2);
         m.bombs.transform.GetChild(0).SendMessage("GetDamage", 10);

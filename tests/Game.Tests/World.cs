@@ -19,6 +19,7 @@ public abstract class World : IDisposable
         UM_AdManager.interstitialsShown = 0;
         UnityEngine.Advertisements.Advertisement.shown = 0;
         MyLevelLoader.comixLevelGarage = false;
+        AIHSounds.detectSoundTime = -10;
     }
 
     public void Dispose()
