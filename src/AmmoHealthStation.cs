@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Vehicles.Car;
 using System.Collections;
 
 public class AmmoHealthStation : MonoBehaviour {

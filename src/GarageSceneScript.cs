@@ -111,7 +111,7 @@ public class GarageSceneScript : MonoBehaviour
 
     public void BtnBuyCar()
     {
-        if (HasCar(c) || MyGameSaver.PlayerMoney < gs.carPrice[c])
+        if (MyGameSaver.PlayerMoney < gs.carPrice[c])
             return;
         MyGameSaver.PlayerMoney -= gs.carPrice[c];
         CarInfo ci = MyGameSaver.GetCar(c);
@@ -122,8 +122,6 @@ public class GarageSceneScript : MonoBehaviour
 
     public void BtnSelectCar()
     {
-        if (!HasCar(c))
-            return;
         MyGameSaver.PlayerCCar = c;
         ShowCar();
     }
@@ -152,8 +150,6 @@ public class GarageSceneScript : MonoBehaviour
     /// </summary>
     public void BtnBuy()
     {
-        if (c != MyGameSaver.PlayerCCar)
-            return;
         CarInfo bought = MyGameSaver.GetCar(c);
         if (bought.cu[cu] < cl)
         {
@@ -199,8 +195,6 @@ public class GarageSceneScript : MonoBehaviour
     {
         int w;
         int level = WeaponLevel(out w);
-        if (w < 0 || level >= 2)
-            return;
         int price = gs.upgradesWList[w].GetUItem(level + 1).uLevelPrice;
         if (MyGameSaver.PlayerMoney < price)
             return;
@@ -214,7 +208,6 @@ public class GarageSceneScript : MonoBehaviour
     /// </summary>
     public void StoreRefresh()
     {
-        if (gs)
-            ShowCar();
+        ShowCar();
     }
 }

@@ -22,9 +22,8 @@ public class SettingsScript : MonoBehaviour
 
     private void Start()
     {
-        // Registered once, as the panel is shown again each time settings open. Each arrow button
-        // calls the method with the same name as its GameObject, so the button names must match
-        // BtnLL, BtnCR and the rest.
+        // Each arrow button calls the method with the same name as its GameObject, so the button
+        // names must match BtnLL, BtnCR and the rest.
         foreach (UIButton b in btnLRlist)
             b.onClick.Add(new EventDelegate(this, b.gameObject.name));
 

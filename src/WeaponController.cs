@@ -60,14 +60,16 @@ public class WeaponController : MonoBehaviour
 
     private MyGameBalance.WeaponBalance GetBalance(MyGameBalance mgb)
     {
-        switch (weaponType)
-        {
-            case WeaponType.firegun: return mgb.weaponBalanceFiregun;
-            case WeaponType.machinegun: return mgb.weaponBalanceMachinegun;
-            case WeaponType.rocketLauncher: return mgb.weaponBalanceRocketLauncher;
-            case WeaponType.shotgun: return mgb.weaponBalanceShotgun;
-            default: return mgb.weaponBalanceCarabin;
-        }
+        if (weaponType == WeaponType.firegun)
+            return mgb.weaponBalanceFiregun;
+        else if (weaponType == WeaponType.machinegun)
+            return mgb.weaponBalanceMachinegun;
+        else if (weaponType == WeaponType.rocketLauncher)
+            return mgb.weaponBalanceRocketLauncher;
+        else if (weaponType == WeaponType.shotgun)
+            return mgb.weaponBalanceShotgun;
+        else
+            return mgb.weaponBalanceCarabin;
     }
 
     private void Update()

@@ -6,14 +6,13 @@ using UnityEngine;
 
 public class UIRect : MonoBehaviour
 {
-    public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
+    public enum AnchorUpdate { OnEnable, OnUpdate }
     public AnchorUpdate updateAnchors = AnchorUpdate.OnUpdate;
     public virtual float alpha { get; set; } = 1;
-    public GameObject anchorTarget;
 
     public void Update() { }
 
-    public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { anchorTarget = go; }
+    public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { }
 }
 
 public class UIWidget : UIRect
@@ -26,8 +25,8 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-    public enum Modifier { None, ToUppercase, ToLowercase }
-    public enum Effect { None, Shadow, Outline }
+    public enum Modifier { None, ToUppercase }
+    public enum Effect { None, Outline }
     public string text = "";
     public int overflowWidth, maxLineCount, fontSize = 16;
     public UIFont bitmapFont;

@@ -42,7 +42,7 @@ public class UM_InAppPurchaseManager
     }
 }
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { BANNER }
 
 public static class UM_AdManager
 {

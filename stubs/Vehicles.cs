@@ -1,46 +1,48 @@
-// Stand-ins for the car plug-ins as the scripts use them: the Standard Assets car controller, its AI
-// driver, audio and wheel effects (in the namespace the scripts' using directives name), Realistic
-// Car Controller's chase camera and a particle scaler. The player's car drives itself from MyCarInput,
-// an AI car drives toward its target; both move through their Rigidbody.
+// Stand-ins for the car plug-ins as the scripts use them: the player's car controller (outside any
+// namespace, as the scripts name it), the Standard Assets AI driver, audio and wheel effects (in the
+// namespace the scripts' using directives name), Realistic Car Controller's chase camera and a
+// particle scaler. The player's car drives itself from MyCarInput, an AI car drives toward its
+// target; both move through their Rigidbody.
 using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
+
+public class CarController : MonoBehaviour
+{
+    [System.Serializable]
+    public class CarEngine
+    {
+        public float[] powerArray = { 0, 10, 20, 20, 20, 20, 20 };
+    }
+
+    public CarEngine engine = new CarEngine();
+    public float turnSpeed = 90, acceleration = 10;
+    bool active = true;
+    float speed;
+
+    public float TopSpeed
+    {
+        get { float top = 0; foreach (var p in engine.powerArray) top = Mathf.Max(top, p); return top; }
+    }
+
+    public void Active(bool a) { active = a; }
+
+    internal void Drive(float steer, float throttle, float top)
+    {
+        var body = GetComponent<Rigidbody>();
+        speed = Mathf.MoveTowards(speed, throttle * top, acceleration * Time.deltaTime);
+        transform.Rotate(0, steer * turnSpeed * Time.deltaTime * Mathf.Clamp(speed / 5, -1, 1), 0);
+        if (body) body.velocity = transform.forward * speed;
+    }
+
+    void FixedUpdate()
+    {
+        if (!active || GetComponent<CarAIControl>()) return;
+        Drive(MyCarInput.x, MyCarInput.y, TopSpeed);
+    }
+}
 
 namespace UnityStandardAssets.Vehicles.Car
 {
-    public class CarController : MonoBehaviour
-    {
-        [System.Serializable]
-        public class CarEngine
-        {
-            public float[] powerArray = { 0, 10, 20, 20, 20, 20, 20 };
-        }
-
-        public CarEngine engine = new CarEngine();
-        public float turnSpeed = 90, acceleration = 10;
-        bool active = true;
-        float speed;
-
-        public float TopSpeed
-        {
-            get { float top = 0; foreach (var p in engine.powerArray) top = Mathf.Max(top, p); return top; }
-        }
-
-        public void Active(bool a) { active = a; }
-
-        internal void Drive(float steer, float throttle, float top)
-        {
-            var body = GetComponent<Rigidbody>();
-            speed = Mathf.MoveTowards(speed, throttle * top, acceleration * Time.deltaTime);
-            transform.Rotate(0, steer * turnSpeed * Time.deltaTime * Mathf.Clamp(speed / 5, -1, 1), 0);
-            if (body) body.velocity = transform.forward * speed;
-        }
-
-        void FixedUpdate()
-        {
-            if (!active || GetComponent<CarAIControl>()) return;
-            Drive(MyCarInput.x, MyCarInput.y, TopSpeed);
-        }
-    }
-
     public class CarAIControl : MonoBehaviour
     {
         Transform target;

@@ -35,7 +35,7 @@ namespace UnityEngine
         }
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic, Linear }
 
     public class AudioClip : Object
     {
@@ -47,14 +47,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1, spatialBlend, maxDistance = 500;
-        public bool mute, loop, playOnAwake = true;
+        public bool mute, playOnAwake = true;
         public AudioRolloffMode rolloffMode;
         bool playing;
         float startedAt;
 
         public bool isPlaying
         {
-            get { return playing && clip != null && (loop || Time.unscaledTime - startedAt < clip.length); }
+            get { return playing && clip != null && Time.unscaledTime - startedAt < clip.length; }
         }
 
         public void Play() { playing = clip != null; startedAt = Time.unscaledTime; }
@@ -68,17 +68,15 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetInteger(string name, int value) { integers[name] = value; }
         public int GetInteger(string name) { return integers.TryGetValue(name, out var v) ? v : 0; }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play(bool withChildren = true) { isPlaying = true; }
+        public void Play(bool withChildren = true) { }
     }
 
     public class Shader : Object

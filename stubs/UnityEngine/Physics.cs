@@ -68,11 +68,7 @@ namespace UnityEngine
         internal override Vector3 LocalSize { get { return new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2); } }
     }
 
-    public class WheelCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-    }
+    public class WheelCollider : Collider { }
 
     public class ConfigurableJoint : Component
     {
@@ -85,7 +81,7 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
+        public Collider otherCollider;
     }
 
     public class Collision
@@ -99,9 +95,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point, normal;
-        public float distance;
         public Collider collider;
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -167,7 +161,7 @@ namespace UnityEngine
                 gameObject = theirs ? theirs.gameObject : other.gameObject,
                 collider = other,
                 relativeVelocity = (theirs ? theirs.velocity : Vector3.zero) - (mine ? mine.velocity : Vector3.zero),
-                contacts = new[] { new ContactPoint { point = point, normal = (me.bounds.center - point).normalized, thisCollider = me, otherCollider = other } }
+                contacts = new[] { new ContactPoint { point = point, normal = (me.bounds.center - point).normalized, otherCollider = other } }
             };
         }
 
@@ -213,7 +207,7 @@ namespace UnityEngine
                 if (axis == 0) n.x = d.x > 0 ? -1 : 1;
                 if (axis == 1) n.y = d.y > 0 ? -1 : 1;
                 if (axis == 2) n.z = d.z > 0 ? -1 : 1;
-                hitInfo = new RaycastHit { point = start + d * tmin, normal = n, distance = d.magnitude * tmin, collider = c };
+                hitInfo = new RaycastHit { point = start + d * tmin, normal = n, collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -81,8 +81,8 @@ namespace UnityEngine
         public static void LogError(object message, Object context = null) { Console.WriteLine("Error: " + message); }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, WindowsPlayer, Android, IPhonePlayer }
-    public enum SystemLanguage { English, Russian, German, Chinese }
+    public enum RuntimePlatform { WindowsEditor, LinuxEditor, Android }
+    public enum SystemLanguage { English, Russian }
 
     public static class Application
     {
@@ -131,7 +131,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleCenter, LowerCenter }
+    public enum TextAnchor { UpperCenter }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
