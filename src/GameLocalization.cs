@@ -5,13 +5,11 @@ public class GameLocalization : MonoBehaviour {
 	[SerializeField]
 	public List<Cl> clList;
 	static GameLocalization cl = null;
-	static int cgl;
 	/// <summary>
 	/// Kept across scene loads. The most recently woken instance becomes the one used for lookups.
 	/// </summary>
 	public void Awake () {
 		cl = this;
-		cgl = MyGameSaver.CLanguage;
 		DontDestroyOnLoad (this.gameObject);
 	}
 	/// <summary>
@@ -22,7 +20,7 @@ public class GameLocalization : MonoBehaviour {
 			GameObject go = (GameObject)Instantiate (Resources.Load<GameObject> ("GameLocalization"));
 			cl = go.GetComponent<GameLocalization> ();
 		}
-		cgl = MyGameSaver.CLanguage;
+		int cgl = MyGameSaver.CLanguage;
 		Cl a = cl.clList [aa];
 		string c = string.Empty;
 		if (cgl == 0) {

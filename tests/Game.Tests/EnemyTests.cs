@@ -77,10 +77,9 @@ public class EnemyTests : World
         MyGameSaver.CDifficulty = 0;
         Open(scene: () => s = Spawn<AIHController>(Shooter(), new Vector3(0, 0, 60)));
         Assert.False(s.GetComponentInChildren<Animator>().enabled);
-        System.Func<bool> detectSound = () => Object.FindObjectsOfType<AudioSource>().Any(a => a.name == "New Game Object" && a.transform.parent == null);
         Engine.Seconds(4);
         s.GetDamage(1);
-        Assert.True(detectSound());
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.name == "New Game Object" && a.transform.parent == null);
         Assert.Equal(29, s.aiHealth);
         Assert.Equal(7, s.aiDamage);
     }

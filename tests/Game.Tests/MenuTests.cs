@@ -223,12 +223,7 @@ public class MenuTests : World
     public void TextsFollowTheChosenLanguage()
     {
         MyGameSaver.CLanguage = 1;
-        Engine.AddResource("GameLocalization", Engine.Asset(() =>
-        {
-            var l = Node<GameLocalization>("GameLocalization");
-            l.clList.Add(new Cl { eng = "Wasted", ru = "Потрачено", de = "Verloren" });
-            return l.gameObject;
-        }));
+        Localization();
         UILabel label = null;
         GarageScript gs = null;
         Engine.Build(() =>

@@ -85,12 +85,7 @@ public class ScreenTests : World
         Engine.Frames(3);
         Assert.Equal("MainMenuScene", Scene);
 
-        Engine.AddResource("GameLocalization", Engine.Asset(() =>
-        {
-            var l = Node<GameLocalization>("GameLocalization");
-            l.clList.Add(new Cl { eng = "Wasted", ru = "Потрачено" });
-            return l.gameObject;
-        }));
+        Localization();
         Assert.Equal("Wasted", GameLocalization.GetCL(0));
         Engine.AddScene("MainMenuScene", 1, () =>
         {

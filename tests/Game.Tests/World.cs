@@ -28,6 +28,17 @@ public abstract class World : IDisposable
         File.Delete(PlayerPrefs.path);
     }
 
+    // The GameLocalization prefab that GetCL loads from Resources, with one entry.
+    protected static void Localization()
+    {
+        Engine.AddResource("GameLocalization", Engine.Asset(() =>
+        {
+            var l = Scenes.Node<GameLocalization>("GameLocalization");
+            l.clList.Add(new Cl { eng = "Wasted", ru = "Потрачено", de = "Verloren" });
+            return l.gameObject;
+        }));
+    }
+
     protected static void Empty(string name, int index) { Engine.AddScene(name, index, () => Scenes.Loader()); }
 
     protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
