@@ -1,8 +1,8 @@
 // Stand-ins for the car plug-ins as the scripts use them: the player's car controller (outside any
 // namespace, as the scripts name it), the Standard Assets AI driver, audio and wheel effects (in the
-// namespace the scripts' using directives name), Realistic Car Controller's chase camera and a
-// particle scaler. The player's car drives itself from MyCarInput, an AI car drives toward its
-// target; both move through their Rigidbody.
+// namespace the scripts' using directives name), Realistic Car Controller's chase camera (it follows
+// the player's car, pulled back for a trailer) and a particle scaler. The player's car drives itself
+// from MyCarInput, an AI car drives toward its target; both move through their Rigidbody.
 using UnityEngine;
 using UnityStandardAssets.Vehicles.Car;
 
@@ -74,8 +74,18 @@ public class RCCCarCamera : MonoBehaviour
     public float trailerDistance = 12;
     float normalDistance;
     bool trailerView;
+    Transform car;
 
     void Awake() { instance = this; }
+
+    // Stands `distance` behind the player's car (the object that holds PlayerHealth) and
+    // `height + heightOffset` above it, looking at it; nothing to follow until there is a car.
+    void LateUpdate()
+    {
+        if (!car) { var player = FindObjectOfType<PlayerHealth>(); if (!player) return; car = player.transform; }
+        transform.position = car.position - car.forward * distance + Vector3.up * (height + heightOffset);
+        transform.rotation = Quaternion.LookRotation(car.position - transform.position);
+    }
 
     // The view for a car towing a trailer: pulled back to take in the trailer.
     public void PCamera()

@@ -129,6 +129,7 @@ namespace UnityEngine
             Broadcast("Update");
             RunInvokes();
             RunCoroutines();
+            Broadcast("LateUpdate");
             if (loading != null) loading.Advance();
             Broadcast("OnGUI");
             GUI.clicked = null;

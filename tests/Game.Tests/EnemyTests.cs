@@ -44,7 +44,8 @@ public class EnemyTests : World
         Assert.Equal(1, LevelScores.getK);
         Engine.Seconds(4);
         Assert.True(z);
-        Camera.main.transform.position = new Vector3(0, 3, 100);
+        Car.transform.eulerAngles = new Vector3(0, 180, 0);
+        DriveTo(new Vector3(0, 0, -100));
         Engine.Seconds(1);
         Assert.False(z);
     }

@@ -166,13 +166,16 @@ public class MissionTests : Missions
     {
         var m = Tow(50);
         var trailer = GameObject.Find("Trailer(Clone)");
+        float Behind() => Vector3.Dot(Car.transform.position - Camera.main.transform.position, Car.transform.forward);
         Assert.Equal(12f, RCCCarCamera.instance.distance);
+        Assert.Equal(12f, Behind(), 3);
         Assert.Equal("Time: 49", GameObject.Find("Timer").GetComponentInChildren<UILabel>().text);
         DriveTo(new Vector3(0, 0, 100));
         Assert.Equal(94f, trailer.transform.position.z, 1);
         DriveTo(new Vector3(0, 0, 200));
         Done(3);
         Assert.Equal(6f, RCCCarCamera.instance.distance);
+        Assert.Equal(6f, Behind(), 3);
         Engine.Frame();
         Assert.False(trailer);
 

@@ -26,8 +26,6 @@ public abstract class Missions : World
             setup(m);
         }, null, prefabs);
         DriveTo(Spot);
-        // The chase camera stays behind the car.
-        Camera.main.transform.position = Spot + new Vector3(0, 3, -8);
         if (cancel)
         {
             Click("BtnMCancel");
