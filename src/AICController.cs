@@ -200,8 +200,10 @@ public class AICController : AICControllerBase
 	/// Destroyed only once the chassis is off every camera, checked each second.
 	/// </summary>
 	void DestroyAI(){
-		if(!aiRenderer.isVisible)
+		if(!aiRenderer.isVisible){
 			Destroy(gameObject);
+			Destroy(navAgentObject);
+		}
 		else
 			Invoke("DestroyAI",1);
 	}

@@ -50,6 +50,6 @@ public class AIDespawn : MonoBehaviour {
 	void OnDrawGizmos()
 	{
 		Gizmos.color = Color.red;
-		Gizmos.DrawCube(myTransform.position, Vector3.one + Vector3.up);
+		Gizmos.DrawCube(transform.position, Vector3.one + Vector3.up);
 	}
 }

@@ -83,5 +83,6 @@ public class AIHSounds : MonoBehaviour {
         aaa.spatialBlend = 0.25f;
         aaa.maxDistance = 50;
         aaa.PlayOneShot(detectSound[aa]);
+        Destroy(aaa.gameObject, detectSound[aa].length);
     }
 }

@@ -44,7 +44,7 @@ public class BochkaScript : MonoBehaviour {
 		booModel.SetActive(false);
 		booParticle.SetActive(true);
 		
-      	Collider[] hitColliders = Physics.OverlapSphere(transform.position, 10);
+      	Collider[] hitColliders = Physics.OverlapSphere(transform.position, damageRadius);
       	foreach(var hitCollider in hitColliders) 
       	{
 			if(hitCollider.tag=="Player")

@@ -26,8 +26,8 @@ public class BombScript : MonoBehaviour
 		}
 		booModel.SetActive (false);
 		booParticle.SetActive (true);
-		// The player takes a flat 300 damage within 5 units. Enemies take damage that grows with
-		// distance: at 3.7 units, (int) gives 3, and 3 * 20 = 60.
+		// The player takes a flat 300 damage within 5 units. Enemies take damage that falls with
+		// distance: at 3.7 units, (int) gives 6, and 6 * 20 = 120.
 		var cols = Physics.OverlapSphere (transform.position, 10);
 		foreach (Collider h in cols) {
 			if (h.tag == "Player") {
@@ -38,7 +38,7 @@ public class BombScript : MonoBehaviour
 			}
 			if (h.tag == "Enemy") {
 				var dmg = Vector3.Distance (transform.position, h.transform.position);
-				int d = (int)dmg * 20;
+				int d = (int)(10 - dmg) * 20;
 				h.SendMessage ("GetDamage", d);
 			}
 		}

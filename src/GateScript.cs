@@ -60,8 +60,8 @@ public class GateScript : MonoBehaviour
 		c = true;
 		if (asource.isPlaying) {
 			asource.Pause ();
-			asource.pitch = 1;
 		}
+		asource.pitch = 1;
 		asource.Play ();
 	}
 	
@@ -70,9 +70,9 @@ public class GateScript : MonoBehaviour
 		c = false;
 		if (asource.isPlaying) {
 			asource.Pause ();
-			// A negative pitch plays the clip backwards for closing.
-			asource.pitch = -1;
 		}
+		// A negative pitch plays the clip backwards for closing.
+		asource.pitch = -1;
 		asource.Play ();
 	}
 }

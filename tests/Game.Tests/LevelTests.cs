@@ -310,5 +310,11 @@ public class LevelTests : World
         Engine.Frames(10);
         Assert.False(rocket);
         Assert.InRange(z.aiHealth, 375, 400);
+
+        var small = Barrel(z.transform.position + new Vector3(7, 0, 0));
+        small.damageRadius = 4;
+        int health = z.aiHealth;
+        small.GetDamage(10);
+        Assert.Equal(health, z.aiHealth);
     }
 }

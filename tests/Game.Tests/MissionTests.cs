@@ -213,7 +213,7 @@ public class MissionTests : Missions
         z.aiHealth = 500;
         Engine.Frames(2);
         m.bombs.transform.GetChild(0).SendMessage("GetDamage", 10);
-        Assert.InRange(z.aiHealth, 440, 480);
+        Assert.InRange(z.aiHealth, 360, 400);
         Assert.False(Shown("PanelMissionC"));
         m.bombs.transform.GetChild(1).SendMessage("GetDamage", 10);
         Done(4);
