@@ -18,9 +18,9 @@ public class MyGameMenu : MyGameMenuBase
     [HideInInspector]
     public UnityEngine.Events.UnityEvent onMStart;
 
-    private void OnEnable()
+    private void Start()
     {
-        // A fresh event on each enable drops listeners added before the object was disabled.
+        // The event starts empty in each level.
         onMStart = new UnityEngine.Events.UnityEvent();
         foreach (UIButton button in uiButton)
         {

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -93,20 +94,19 @@ public abstract class MyGameMenuBase : MonoBehaviour
         {
             if (panel.name == s)
             {
-                // Only the last panel is remembered, so hiding two panels within 0.25 s
-                // deactivates only the second one.
+                // go remembers the last panel hidden; each panel is deactivated by its own delay.
                 myGameMenu.go = panel;
                 if (s == "PanelPause")
                 {
-                    TweenPosition.Begin(panel, 0.25f, pauseBgV3);
-                    // Deactivation waits for the 0.25 s tween to end; Invoke runs on scaled time,
-                    // so it waits far longer while paused.
-                    myGameMenu.Invoke("HideDelay", 0.25f);
+                    TweenPosition.Begin(panel, 0.25f, pauseBgV3, true);
+                    // Deactivation waits for the 0.25 s tween to end, in real time as the tweens
+                    // run, so it does not wait longer while paused.
+                    myGameMenu.StartCoroutine(myGameMenu.HideDelay(panel));
                 }
                 else
                 {
                     TweenAlpha.Begin(panel, 0.25f, 0);
-                    myGameMenu.Invoke("HideDelay", 0.25f);
+                    myGameMenu.StartCoroutine(myGameMenu.HideDelay(panel));
                 }
                 break;
             }
@@ -168,8 +168,9 @@ public abstract class MyGameMenuBase : MonoBehaviour
         labelT.text = LevelScores.getT.ToString();
     }
 
-    public void HideDelay()
+    public IEnumerator HideDelay(GameObject go)
     {
+        yield return new WaitForSecondsRealtime(0.25f);
         go.SetActive(false);
     }
 }

@@ -75,8 +75,12 @@ public class ScreanMarker : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// The label is a separate scene object and would otherwise outlive this marker.
+	/// The label is a separate scene object and would otherwise outlive this marker; a marker that
+	/// was set up makes a new one when it is enabled again.
 	/// </summary>
+	void OnEnable(){
+		if (a) SteM();
+	}
 	void OnDisable(){
 		if (scrGameObject) {
 			Destroy (scrGameObject);
@@ -102,7 +106,7 @@ public class ScreanMarker : MonoBehaviour {
 	}
 	public void SteM(){
 		
-		GameObject player=PlayerHealth.instance.gameObject;
+		PlayerHealth player=PlayerHealth.instance;
 		if(!player)
 		{
 			//если нечего метить ожидаем прибытия метилемого

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Settings screen. Language, controls and difficulty wrap around three options each, and music is
-/// held between 0 and 10.
+/// Settings screen. Language wraps around two options, controls and difficulty around three each,
+/// and music is held between 0 and 10.
 /// </summary>
 public class SettingsScript : MonoBehaviour
 {

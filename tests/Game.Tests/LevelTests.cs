@@ -49,12 +49,27 @@ public class LevelTests : World
         Assert.Equal(new[] { false, true, true, false, true, true, false }, Enumerable.Range(0, 7).Select(i => missions.GetChild(i).gameObject.activeSelf));
         Engine.Seconds(1);
         Assert.Equal("95 m", GameObject.Find("Label(Clone)").GetComponent<GUIText>().text);
+        var marker = Object.FindObjectOfType<ScreanMarker>().gameObject;
+        marker.SetActive(false);
+        marker.SetActive(true);
+        Engine.Frame();
+        Assert.Equal("95 m", GameObject.Find("Label(Clone)").GetComponent<GUIText>().text);
         Assert.Equal(Car.transform.position, Object.FindObjectOfType<ShadowScripr>().transform.position);
 
         Open(scene: () => Object.Instantiate(PlayerCar("SceneCar")));
         Assert.Equal("SceneCar(Clone)", Car.name);
         Assert.Single(Object.FindObjectsOfType<PlayerHealth>());
         Assert.Equal(6f, RCCCarCamera.instance.distance);
+
+        Object.Destroy(Car);
+        Engine.Frame();
+        var target = Node("Target").transform;
+        target.position = new Vector3(0, 0, 100);
+        Object.Instantiate(MarkerPrefab()).GetComponent<ScreanMarker>().SetMarker(target);
+        Engine.Seconds(1);
+        Object.Instantiate(PlayerCar());
+        Engine.Seconds(1);
+        Assert.NotNull(GameObject.Find("Label(Clone)"));
     }
 
     [Fact]

@@ -236,8 +236,8 @@ public class MenuTests : World
             gs.car1NameRu = "Багги";
         });
         Assert.Equal("Гараж", label.text);
-        Assert.Equal("Потрачено", GameLocalization.GetCL(0));
         Assert.Equal("Wasted\nПотрачено\nVerloren", GameLocalization.GetAll(0));
+        Assert.Equal("Потрачено", GameLocalization.GetCL(0));
         Assert.Equal("Багги", gs.carName[0]);
         Assert.Equal("Выбери машину", gs.selectTextCar);
         Assert.Equal("Item name ru", gs.uEngine.L1.uLevelName);

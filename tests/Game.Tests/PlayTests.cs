@@ -22,9 +22,11 @@ public class PlayTests : World
         Assert.Equal(1f, Time.timeScale);
         Assert.False(music.mute);
         Engine.Seconds(0.5f);
-        Assert.False(Shown("PanelBgPause"));
+        Assert.False(Shown("PanelPause") || Shown("PanelBgPause"));
 
         DriveTo(new Vector3(40, 0, 40));
+        Menu.gameObject.SetActive(false);
+        Menu.gameObject.SetActive(true);
         Click("BtnPause");
         Engine.Click(Menu.btnToBaseGameObject.GetComponent<UIButton>());
         Assert.Equal(Vector3.zero, Car.transform.position);
@@ -49,6 +51,8 @@ public class PlayTests : World
         Click("BtnRestart");
         Assert.True(Shown("PanelMissionF"));
         Assert.Equal(55, PlayerHealth.instance.currentHealth);
+        Engine.Seconds(0.5f);
+        Assert.False(Shown("PanelBgPause"));
     }
 
     [Fact]
