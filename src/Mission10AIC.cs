@@ -184,7 +184,10 @@ public class Mission10AIC : AICControllerBase
     void DestroyAI()
     {
         if (!aiRenderer.isVisible)
+        {
             Destroy(gameObject);
+            Destroy(navAgentObject);
+        }
         else
             Invoke("DestroyAI", 1);
     }

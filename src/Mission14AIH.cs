@@ -167,7 +167,7 @@ public class Mission14AIH : AICControllerBase{
 		if(canAttack){ 
 			SetSpeed(0);
 			if(!getDamage) AIAttack();
-		}else{
+		}else if(!getDamage){
 				SetSpeed(aiSpeed);
 		}
 	}
@@ -223,6 +223,7 @@ public class Mission14AIH : AICControllerBase{
 	}
 
 	void AIFallow(){
+		if(startDestroy) return;
 		SetSpeed(aiSpeed);
 		SetAnimation(2);
 	}

@@ -57,10 +57,11 @@ public class Mission20FT : MonoBehaviour
 		screanM = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
 		screanM.GetComponent<ScreanMarker> ().SetMarker (cai.transform);
 
-		// Stepping back one means that, if the car starts within 5.5 units, the first check
+		// Stepping back one, from the first waypoint to the last, means that, if the car starts
+		// within 5.5 units, the first check
 		// advances it to the starting waypoint. In every other case the target is the previous
 		// waypoint.
-		cwpItem--;
+		cwpItem = (cwpItem + wpList.Count - 1) % wpList.Count;
 		CheckTarget ();
 		// The follow target is assigned after a one second delay.
 		Invoke ("FixFT", 1f);

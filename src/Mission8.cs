@@ -119,9 +119,8 @@ public class Mission8 : MissionBase
 		{
 			mainAIHB.DestroyHealth();
 		}
-		// Find returns null once the arrow is gone, and the .gameObject read then throws, so this
-		// runs only while the arrow still exists.
-		if (mainAI.transform.Find("arrow_2").gameObject)
+		// Find returns null once the arrow is gone, so this runs only while the arrow still exists.
+		if (mainAI.transform.Find("arrow_2"))
 		{
 			Destroy(mainAI.transform.Find("arrow_2").gameObject);
 		}

@@ -105,6 +105,7 @@ public class MyGameManager : MonoBehaviour
         int missionCount = missions.childCount;
 
         sceneMissionsList.Clear();
+        sceneAdditiveMissionsList.Clear();
         for (int i = 0; i < missionCount; i++)
         {
             GameObject missionGameObject = missions.GetChild(i).gameObject;
@@ -120,8 +121,6 @@ public class MyGameManager : MonoBehaviour
             // in GetAIDFromName.
             if (missionGameObject.name.Contains("Additive"))
             {
-                // The additive list is never cleared, so each refresh adds the same side missions
-                // again and loops over it hit duplicates.
                 sceneAdditiveMissionsList.Add(missionGameObject);
             }
             else

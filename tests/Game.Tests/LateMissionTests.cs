@@ -147,7 +147,10 @@ public class LateMissionTests : Missions
                 s.ais.Add(g.gameObject);
             }
         });
-        Assert.Equal(2, Object.FindObjectsOfType<Mission14AIH>().Length);
+        var boss = Object.FindObjectOfType<Mission14AIH>();
+        boss.GetDamage(1000);
+        Engine.Frames(2);
+        Assert.Equal(5, boss.GetComponentInChildren<Animator>().GetInteger("a"));
         Kill(2);
         Done(14);
         Assert.Equal(4, MyGameSaver.ComixShow);
@@ -294,12 +297,13 @@ public class LateMissionTests : Missions
             {
                 var car = Object.Instantiate(ArmedCar<AICController>("Runner" + i), Spot + new Vector3(i * 10, 0, 50), Quaternion.identity, cars);
                 var ft = Node<Mission20FT>("FT", car.transform);
-                ft.wp = Way(s.transform, 4, Spot + new Vector3(i * 10, 0, 50), new Vector3(0, 0, 20)).gameObject;
+                ft.wp = Way(s.transform, 4, Spot + new Vector3(i * 10, 0, 50 + i * 10), new Vector3(0, 0, 20)).gameObject;
                 ft.navAgentObject = car.transform.Find("NavAgentObject");
             }
         });
         Engine.Seconds(2);
         Assert.Equal(2, Object.FindObjectsOfType<Mission20FT>().Length);
+        Assert.All(Object.FindObjectsOfType<AICController>(), c => Assert.NotNull(c.fallowTarget));
         Kill(1);
         Done(20);
         Assert.Equal(3, MyGameSaver.ComixShow);
@@ -325,6 +329,7 @@ public class LateMissionTests : Missions
         Assert.Equal("$1000", Menu.textAMissionMoney.text);
         Click("BtnMStart");
         Assert.False(MyGameManager.instance.mStart);
+        Assert.Single(MyGameManager.instance.sceneAdditiveMissionsList);
         Kill(3);
         Assert.True(Shown("PanelMissionC"));
         Assert.Equal(1, MyGameSaver.GetMissionAdditive(1));
