@@ -193,7 +193,10 @@ public class Mission12AIC : AICControllerBase
     void DestroyAI()
     {
         if (!aiRenderer.isVisible)
+        {
             Destroy(gameObject);
+            Destroy(navAgentObject);
+        }
         else
             Invoke("DestroyAI", 1);
     }
