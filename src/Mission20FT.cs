@@ -58,9 +58,8 @@ public class Mission20FT : MonoBehaviour
 		screanM.GetComponent<ScreanMarker> ().SetMarker (cai.transform);
 
 		// Stepping back one, from the first waypoint to the last, means that, if the car starts
-		// within 5.5 units, the first check
-		// advances it to the starting waypoint. In every other case the target is the previous
-		// waypoint.
+		// within 5.5 units, the first check advances it to the starting waypoint. In every other
+		// case the target is the previous waypoint.
 		cwpItem = (cwpItem + wpList.Count - 1) % wpList.Count;
 		CheckTarget ();
 		// The follow target is assigned after a one second delay.
