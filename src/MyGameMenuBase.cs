@@ -94,8 +94,6 @@ public abstract class MyGameMenuBase : MonoBehaviour
         {
             if (panel.name == s)
             {
-                // go remembers the last panel hidden; each panel is deactivated by its own delay.
-                myGameMenu.go = panel;
                 if (s == "PanelPause")
                 {
                     TweenPosition.Begin(panel, 0.25f, pauseBgV3, true);
