@@ -11,14 +11,14 @@ public class ArrowAnimation : MonoBehaviour
 	{
 		const float y = 1f;
 		go = gameObject;
-		float aa = y + go.transform.position.y;;
+		float aa = y + go.transform.position.y;
 		LeanTween.moveY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 	}
 
 	public void MyStart (float y)
 	{
 		go = gameObject;
-		float aa = y + go.transform.localPosition.y;;
+		float aa = y + go.transform.localPosition.y;
 		LeanTween.moveLocalY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 	}
 
@@ -28,7 +28,7 @@ public class ArrowAnimation : MonoBehaviour
 	public void MyStartR (float y)
 	{
 		go = gameObject;
-		float aa = y + go.transform.localPosition.y;;
+		float aa = y + go.transform.localPosition.y;
 		LeanTween.moveLocalY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 		LeanTween.color (go, Color.red, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ().delay = 1f;
 	}

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class BtnFire : MonoBehaviour {
 	public bool pressing;
-	public BtnFire(){}
 	/// <summary>
 	/// Called by message on press and release; pressing mirrors isPressed.
 	/// </summary>

@@ -4,11 +4,11 @@ public class Garage2Weapons : MonoBehaviour {
 	public void Start () {
 		// Runs only when the great-grandparent is named "carN". N and the parent's "WM" number are
 		// 1-based, so "car2" and "W1" read as (1, 0).
-		if (!base.transform.parent.parent.parent.gameObject.name.Contains ("car")) {
+		if (!transform.parent.parent.parent.gameObject.name.Contains ("car")) {
 			return;
 		}
-		int a = int.Parse (base.transform.parent.parent.parent.gameObject.name.Replace ("car", string.Empty)) - 1;
-		int b = int.Parse (base.transform.parent.gameObject.name.Replace ("W", string.Empty)) - 1;
+		int a = int.Parse (transform.parent.parent.parent.gameObject.name.Replace ("car", string.Empty)) - 1;
+		int b = int.Parse (transform.parent.gameObject.name.Replace ("W", string.Empty)) - 1;
 		int c = MyGameSaver.LoadWeaponUpgrade (a, b);
 		// An upgrade level of 2 or more shows a mirrored second weapon.
 		if (c >= 2) {
@@ -17,24 +17,24 @@ public class Garage2Weapons : MonoBehaviour {
 	}
 
 	public void Set2W(){
-		GameObject go = base.gameObject.transform.parent.gameObject;
+		GameObject go = gameObject.transform.parent.gameObject;
 		// Moving out and back in keeps this object's world pose while its parent slot is reset to
 		// the origin.
-		base.gameObject.transform.parent = go.transform.parent;
+		gameObject.transform.parent = go.transform.parent;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
 		go.transform.localScale = Vector3.one;
-		base.gameObject.transform.parent = go.transform;
+		gameObject.transform.parent = go.transform;
 		// Disabling this before cloning keeps the copy's Garage2Weapons from running Start and
 		// adding another weapon.
-		base.enabled = false;
+		enabled = false;
 		GameObject go2 = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
 		go2.transform.parent = go.transform.parent;
 		// The clone is turned 180 degrees around z and flipped on y, then placed under this
 		// object.
 		go2.transform.localRotation = Quaternion.Euler (new Vector3(0, 0, 180));
 		go2.transform.localScale = new Vector3 (1, -1, 1);
-		go2.transform.parent = base.transform;
+		go2.transform.parent = transform;
 		Destroy (this);
 	}
 }

@@ -43,14 +43,14 @@ public class GarageScript : MonoBehaviour
 	public int[] carPrice;
 	[Header ("Weapons")]
 	public int[] weaponPrice;
-	[HeaderAttribute ("Upgrades")]
+	[Header ("Upgrades")]
 	public UpgrObf uArmor;
 	public UpgrObf uBumper;
 	public UpgrObf uEngine;
 	public UpgrObf uSpikes;
 	[HideInInspector]
 	public UpgrObf[] upgradesObjList;
-	[HeaderAttribute ("WeaponsUpgr")]
+	[Header ("WeaponsUpgr")]
 	public UpgrObf uW1;
 	public UpgrObf uW2;
 	public UpgrObf uW3;
@@ -58,7 +58,7 @@ public class GarageScript : MonoBehaviour
 	public UpgrObf uW5;
 	[HideInInspector]
 	public UpgrObf[] upgradesWList;
-	[HeaderAttribute ("CarUpgradeBar")]
+	[Header ("CarUpgradeBar")]
 	public float procentPerLevel = 10f;
 	[HideInInspector]
 	public CarUpgradeBar[] carUpgradeBar;
@@ -66,9 +66,9 @@ public class GarageScript : MonoBehaviour
 	public CarUpgradeBar car2UpgradeBar;
 	public CarUpgradeBar car3UpgradeBar;
 	public CarUpgradeBar car4UpgradeBar;
-	[HeaderAttribute ("PlayerStart")]
+	[Header ("PlayerStart")]
 	public int playerStartMoney = 10000;
-	[HeaderAttribute ("PanelText")]
+	[Header ("PanelText")]
 	public string selectTextCar = "Select Car";
 	public string selectTextCarRu = "Выбери машину";
 	public string carUpgrText = "Upgrade Car";

@@ -31,7 +31,7 @@ public class GateScript : MonoBehaviour
 				}
 			} else {
 				if (aaa > 0f) {
-					aaa += Time.deltaTime * -speed;;
+					aaa += Time.deltaTime * -speed;
 					gTransform.Translate (-speed * Time.deltaTime, 0, 0);
 				}
 			}

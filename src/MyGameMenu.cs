@@ -142,8 +142,7 @@ public class MyGameMenu : MyGameMenuBase
     public void BtnWStart()
     {
         // Cleared before the restart so the pause menu shows going back to base again.
-        MyGameManager.instance.mStart =
-            false;
+        MyGameManager.instance.mStart = false;
         MyGameManager.instance.RestartMission();
         MyGameManager.RestartPlayer();
         HidePanel("PanelMissionF");

@@ -31,10 +31,6 @@ public abstract class MyGameMenuBase : MonoBehaviour
     public UILabel missionAStartTitle;
     public UILabel missionAStartText;
 
-    protected MyGameMenuBase()
-    {
-    }
-
     public void Awake()
     {
         // Every subclass instance points this at the first MyGameMenu found, which the static
