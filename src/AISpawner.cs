@@ -50,7 +50,7 @@ public class AISpawner : MonoBehaviour {
 			bool isVisible = (screenP.z > 0 && screenP.x > 0f && screenP.x < 1.1f && screenP.y > 0f && screenP.y < 1.1f);
 			if(!isVisible)
 			{
-				return Instantiate(spawnObject, v3, Quaternion.identity) as GameObject;
+				return Instantiate(spawnObject, v3, Quaternion.identity);
 			}
 		}
 		return SpawnAINoSpawnObject(spawnObject);
@@ -63,7 +63,7 @@ public class AISpawner : MonoBehaviour {
 			bool isVisible = (screenP.z > 0 && screenP.x > 0f && screenP.x < 1.1f && screenP.y > 0f && screenP.y < 1.1f);
 			if(!isVisible)
 			{
-				return Instantiate(spawnObject, v3, Quaternion.identity) as GameObject;
+				return Instantiate(spawnObject, v3, Quaternion.identity);
 			}
 		}
 		return SpawnAINoSpawnObject(spawnObject);
@@ -88,7 +88,7 @@ public class AISpawner : MonoBehaviour {
 			i++;
 			if(i > 50)
 			{
-				GameObject go = Instantiate(spawnObject, myTransform.position, myTransform.rotation) as GameObject;
+				GameObject go = Instantiate(spawnObject, myTransform.position, myTransform.rotation);
 				Debug.Log("!!!", go);
 				return go;
 			}
@@ -107,7 +107,7 @@ public class AISpawner : MonoBehaviour {
 				}
 			}
 		}
-		GameObject spawnedObject = Instantiate(spawnObject, spawnPoint, myTransform.rotation) as GameObject;
+		GameObject spawnedObject = Instantiate(spawnObject, spawnPoint, myTransform.rotation);
 		return spawnedObject;
 	}
 

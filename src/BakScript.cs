@@ -26,7 +26,7 @@ public class BakScript : MonoBehaviour
 		// Objects whose name contains "2" also get a map marker, re-parented to this object's
 		// parent.
 		if (name.Contains ("2")) {
-			m7.aaaaa = (GameObject)Instantiate (MyGameManager.instance.mapGameObject, gameObject.transform);
+			m7.aaaaa = Instantiate (MyGameManager.instance.mapGameObject, gameObject.transform);
 			m7.aaaaa.transform.localPosition = Vector3.zero;
 			m7.aaaaa.transform.parent = gameObject.transform.parent;
 		}

@@ -131,7 +131,7 @@ public class CarUpgrades : MonoBehaviour {
 			b.transform.localScale = Vector3.one;
 			wc.gameObject.transform.parent = b.transform;
 			
-			GameObject g = (GameObject)GameObject.Instantiate(b, b.transform.position, b.transform.rotation);
+			GameObject g = GameObject.Instantiate(b, b.transform.position, b.transform.rotation);
 			g.transform.parent = b.transform.parent;
 			// The clone is turned 180° about z and flipped on y, which mirrors it onto the other
 			// side.

@@ -15,7 +15,7 @@ public class ComixLocalization : MonoBehaviour {
 	/// </summary>
 	public static string GetCL(int aa) {
 		if (!cl) {
-			GameObject go = (GameObject)Instantiate (Resources.Load<GameObject> ("ComixLocalization"));
+			GameObject go = Instantiate (Resources.Load<GameObject> ("ComixLocalization"));
 			cl = go.GetComponent<ComixLocalization> ();
 		}
 		CLStruct t1 = cl.clList [aa];

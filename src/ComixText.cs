@@ -34,7 +34,7 @@ public class ComixText : MonoBehaviour {
 
 	void TextComix() {
 		if (Mathf.Abs(r) < 0.01f) {
-			r = ((float)Screen.width / (float)Screen.height);
+			r = (float)Screen.width / Screen.height;
 		}
 		t1 = ComixLocalization.GetCL (cId);
 		UILabel t = GetComponentInChildren<UILabel>();
@@ -42,7 +42,7 @@ public class ComixText : MonoBehaviour {
 		t.text = t1;
 		GameObject go;
 		if (rSide == RSide.None) {
-			go =  (GameObject)Instantiate (Resources.Load<GameObject> ("CSprite2"));
+			go = Instantiate (Resources.Load<GameObject> ("CSprite2"));
 			t.maxLineCount = lineCount;
 			if (lineCount > 1) {
 				// Multi-line plain captions widen with their text: 40 characters give 40*7.5+50 =
@@ -52,7 +52,7 @@ public class ComixText : MonoBehaviour {
 			}
 			t.overflowWidth = overflowWidthNone;
 		} else {
-			go = (GameObject)Instantiate (Resources.Load<GameObject> ("CSprite1"));
+			go = Instantiate (Resources.Load<GameObject> ("CSprite1"));
 			// Bubble width is 150 plus 1.5 per character, so 40 characters give 210. A rotated
 			// bubble (r180) adds 25.
 			t.overflowWidth = 150 + (int)((t1.Length) * 1.5f);
@@ -89,7 +89,7 @@ public class ComixText : MonoBehaviour {
 	}
 	void TextEffect() {
 		if (r == 0) {
-			r = ((float)Screen.width / (float)Screen.height);
+			r = (float)Screen.width / Screen.height;
 		}
 		// Scales the placed position by the aspect ratio relative to 1.33. A 1.78 screen moves it
 		// out by about 1.34x.

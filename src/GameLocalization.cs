@@ -17,7 +17,7 @@ public class GameLocalization : MonoBehaviour {
 	/// </summary>
 	public static string GetCL(int aa) {
 		if (!cl) {
-			GameObject go = (GameObject)Instantiate (Resources.Load<GameObject> ("GameLocalization"));
+			GameObject go = Instantiate (Resources.Load<GameObject> ("GameLocalization"));
 			cl = go.GetComponent<GameLocalization> ();
 		}
 		int cgl = MyGameSaver.CLanguage;

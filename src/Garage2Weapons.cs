@@ -28,7 +28,7 @@ public class Garage2Weapons : MonoBehaviour {
 		// Disabling this before cloning keeps the copy's Garage2Weapons from running Start and
 		// adding another weapon.
 		enabled = false;
-		GameObject go2 = (GameObject)Instantiate (go, go.transform.position, go.transform.rotation);
+		GameObject go2 = Instantiate (go, go.transform.position, go.transform.rotation);
 		go2.transform.parent = go.transform.parent;
 		// The clone is turned 180 degrees around z and flipped on y, then placed under this
 		// object.

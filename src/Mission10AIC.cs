@@ -62,7 +62,7 @@ public class Mission10AIC : AICControllerBase
         // reads as 40%.
         aiPHealth = 100f / aiHealth;
 
-        screanM1 = Instantiate(MyGameManager.instance.screanMDP) as GameObject;
+        screanM1 = Instantiate(MyGameManager.instance.screanMDP);
         screanM1.GetComponent<ScreanMarker>().SetMarker(aiTransform);
     }
 

@@ -62,7 +62,7 @@ public class Mission13 : MissionBase
         // The player is frozen while the joint is set up, so the trailer does not yank the car,
         // then released afterwards.
         player.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-        pricep = Instantiate(pricepPrefab) as GameObject;
+        pricep = Instantiate(pricepPrefab);
         pricep.transform.position = player.transform.TransformPoint(pPosition);
         pricep.transform.rotation = player.transform.rotation;
         pricep.GetComponent<ConfigurableJoint>().connectedBody = player.GetComponent<Rigidbody>();

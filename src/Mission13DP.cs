@@ -14,7 +14,7 @@ public class Mission13DP : MonoBehaviour
         gameObject.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
         transform.Find("arrow_2").GetComponent<ArrowAnimation>().MyStart();
 
-        screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMDP) as GameObject;
+        screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMDP);
         screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
     }
 

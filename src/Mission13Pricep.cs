@@ -12,7 +12,7 @@ public class Mission13Pricep : MonoBehaviour
         gameObject.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
         transform.Find("Trailer/arrow_2").GetComponent<ArrowAnimation>().MyStart();
 
-        screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint) as GameObject;
+        screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint);
         screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
     }
 

@@ -104,7 +104,7 @@ public class Mission14AIH : AICControllerBase{
 		mainAIHB = GetComponentInChildren<HealthBar>();
 		mainAIHB.SetStartAIHealth(aiHealth);
 		if(!screanM){
-			screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint) as GameObject;
+			screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint);
 			screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
 		}
 		// CheckDoneMission is added before DieAIH, so the mission count moves first when onDie
@@ -200,7 +200,7 @@ public class Mission14AIH : AICControllerBase{
 	/// Runs once, the first time playerDetect turns on, so only one Rigidbody is ever added.
 	/// </summary>
 	void SetAI(){
-		rb = gameObject.AddComponent<Rigidbody>() as Rigidbody;
+		rb = gameObject.AddComponent<Rigidbody>();
 		rb.freezeRotation = true;
 		rb.mass = 75;
 		SetSpeed(aiSpeed);

@@ -25,7 +25,7 @@ public class Mission15Target : MonoBehaviour {
 		aiSpawner = AISpawner.instance;
 		spawnV3List = new List<Vector3>();
 
-		screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint) as GameObject;
+		screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint);
 		screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
 		Transform aisT = ais.transform;
 		myTransform = transform;

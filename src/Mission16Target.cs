@@ -13,7 +13,7 @@ int spawnc = 0;
 bool spawnAI;
 GameObject screanM;
 	void Start () {
-		screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint) as GameObject;
+		screanM = Instantiate(FindObjectOfType<MyGameManager>().screanMPoint);
 		screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
 	}
 	

@@ -22,7 +22,7 @@ public class Mission18AI : MonoBehaviour
 
 		// Skips creating a second screen marker if one already exists.
 		if (!screanM) {
-			screanM = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
+			screanM = Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
 			screanM.GetComponent<ScreanMarker> ().SetMarker (gameObject.transform);
 		}
 	}

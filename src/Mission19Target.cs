@@ -20,7 +20,7 @@ public class Mission19Target : MonoBehaviour
 
 	void Start ()
 	{
-		screanM = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
+		screanM = Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
 		screanM.GetComponent<ScreanMarker> ().SetMarker (gameObject.transform);
 	}
 

@@ -44,17 +44,17 @@ public class Mission20FT : MonoBehaviour
 		myTransform.position = wpList [cwpItem].position;
 		playerTransform = PlayerHealth.instance.gameObject.transform;
 
-		arrowGameObject = (GameObject)Instantiate (MyGameManager.instance.arrowGameObject, cai.transform);
+		arrowGameObject = Instantiate (MyGameManager.instance.arrowGameObject, cai.transform);
 		arrowGameObject.GetComponent<ArrowAnimation> ().MyStart (0.45f);
 		arrowGameObject.transform.localPosition = new Vector3(0, 2.5f, 0);
 
-		hbGameObject = (GameObject)Instantiate (MyGameManager.instance.healthBarGameObject, cai.transform);
+		hbGameObject = Instantiate (MyGameManager.instance.healthBarGameObject, cai.transform);
 		hb = hbGameObject.GetComponent<HealthBar> ();
 		hb.SetStartTargetHealth (aicController.aiHealth);
 		hbGameObject.transform.localPosition = new Vector3(0, 2.5f, 0);
 		aicController.onHit.AddListener (SetAiHB);
 
-		screanM = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
+		screanM = Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
 		screanM.GetComponent<ScreanMarker> ().SetMarker (cai.transform);
 
 		// Stepping back one, from the first waypoint to the last, means that, if the car starts

@@ -13,7 +13,7 @@ public class Mission3DP : MonoBehaviour
 	{
 		m3 = FindObjectOfType<Mission3> ();
 		gameObject.GetComponent<BoxCollider> ().size = new Vector3 (4, 4, 4);
-		screanM = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMDP);
+		screanM = Instantiate (FindObjectOfType<MyGameManager> ().screanMDP);
 		screanM.GetComponent<ScreanMarker> ().SetMarker (gameObject.transform);
 	}
 

@@ -56,7 +56,7 @@ public class Mission5 : MissionBase
 		// FindChild is an older Unity alias for Find.
 		woman.transform.FindChild ("arrow_2").gameObject.AddComponent<ArrowAnimation> ().MyStart ();
 		WAction ();
-		screanMW = (GameObject)Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
+		screanMW = Instantiate (FindObjectOfType<MyGameManager> ().screanMPoint);
 		screanMW.GetComponent<ScreanMarker> ().SetMarker (woman.transform);
 	}
 

@@ -79,10 +79,10 @@ public class Mission8 : MissionBase
 		
 		mainAI.transform.Find("arrow_2").GetComponent<ArrowAnimation>().MyStartR(.55f);
 		
-		mapMarker = (GameObject)Instantiate(MyGameManager.instance.mapGameObject, mainAI.transform);
+		mapMarker = Instantiate(MyGameManager.instance.mapGameObject, mainAI.transform);
 		mapMarker.transform.localPosition = Vector3.zero;
 		
-		screanM1 = (GameObject)Instantiate(MyGameManager.instance.screanMDP);
+		screanM1 = Instantiate(MyGameManager.instance.screanMDP);
 		screanM1.GetComponent<ScreanMarker>().SetMarker(mainAI.transform);
 	}
 	

@@ -37,10 +37,10 @@ public class Mission9 : MissionBase
 		dPoint1.transform.parent = null;
 		dPoint2.transform.parent = null;
 		
-		screanM1 = (GameObject)Instantiate(MyGameManager.instance.screanMDP);
+		screanM1 = Instantiate(MyGameManager.instance.screanMDP);
 		screanM1.GetComponent<ScreanMarker>().SetMarker(dPoint1.transform);
 		
-		screanM2 = (GameObject)Instantiate(MyGameManager.instance.screanMDP);
+		screanM2 = Instantiate(MyGameManager.instance.screanMDP);
 		screanM2.GetComponent<ScreanMarker>().SetMarker(dPoint2.transform);
 		
 		SetBP();

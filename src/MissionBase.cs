@@ -25,7 +25,7 @@ public abstract class MissionBase : MonoBehaviour
         if (screanM)
             return;
 
-        screanM = (GameObject)Instantiate(FindObjectOfType<MyGameManager>().screanM);
+        screanM = Instantiate(FindObjectOfType<MyGameManager>().screanM);
         screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
     }
 

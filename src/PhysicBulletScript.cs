@@ -15,7 +15,7 @@ public class PhysicBulletScript : MonoBehaviour
             MakeHit(collision);
         else
         {
-            GameObject g = Instantiate(fxPrefab, transform.position, transform.rotation) as GameObject;
+            GameObject g = Instantiate(fxPrefab, transform.position, transform.rotation);
             // Detaching keeps the effect alive after this bullet is destroyed.
             g.transform.parent = null;
             MakeBoo();
@@ -83,7 +83,7 @@ public class PhysicBulletScript : MonoBehaviour
         if (h.gameObject.tag == "Enemy")
         {
             h.gameObject.SendMessage("GetDamage", (maxAiDamage + minAiDamage) / 2);
-            GameObject g = Instantiate(fxPrefab, transform.position, transform.rotation) as GameObject;
+            GameObject g = Instantiate(fxPrefab, transform.position, transform.rotation);
             g.transform.parent = null;
         }
         else
@@ -93,7 +93,7 @@ public class PhysicBulletScript : MonoBehaviour
 
             // The metal effect is turned 90 degrees around Y from the bullet's heading.
             Quaternion rot = Quaternion.Euler(transform.rotation.eulerAngles + new Vector3(0f, 90, 0f));
-            GameObject g = Instantiate(fxMetalPrefab, transform.position, rot) as GameObject;
+            GameObject g = Instantiate(fxMetalPrefab, transform.position, rot);
             g.transform.parent = null;
         }
     }

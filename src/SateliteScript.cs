@@ -19,10 +19,10 @@ public class SateliteScript : MonoBehaviour
 		hb = GetComponentInChildren<HealthBar>();
 		hb.SetStartHealth(health);
 		
-		mapMarker = (GameObject)Instantiate(MyGameManager.instance.mapGameObject, gameObject.transform);
+		mapMarker = Instantiate(MyGameManager.instance.mapGameObject, gameObject.transform);
 		mapMarker.transform.localPosition = Vector3.zero;
 		
-		screanM = (GameObject)Instantiate(MyGameManager.instance.screanMDP);
+		screanM = Instantiate(MyGameManager.instance.screanMDP);
 		screanM.GetComponent<ScreanMarker>().SetMarker(gameObject.transform);
 	}
 	

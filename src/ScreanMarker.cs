@@ -112,9 +112,9 @@ public class ScreanMarker : MonoBehaviour {
 			//если нечего метить ожидаем прибытия метилемого
 			Invoke("SteM",0.5f);return;	
 		}
-		float aspectR=(float)Screen.width/(float)Screen.height;
+		float aspectR=(float)Screen.width/Screen.height;
 		//получаем данные метки - её сценического обьекта и дочерных объектов для вывода текста и пр
-		scrGameObject = (GameObject)Instantiate (gt);
+		scrGameObject = Instantiate (gt);
 		scrTransform=scrGameObject.transform;
 		// Width is scaled by aspect ratio. At 16:9, 0.05625*1.778 = 0.1.
 		scrTransform.localScale=new Vector3(0.05625f*aspectR,0.1125f,0.075f);

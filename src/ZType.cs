@@ -32,7 +32,7 @@ public class ZType : MonoBehaviour
     public GameObject ActivateZ()
     {
         a = true;
-        GameObject g = Instantiate(zList[Random.Range(0, zList.Count)], transform.position, transform.rotation) as GameObject;
+        GameObject g = Instantiate(zList[Random.Range(0, zList.Count)], transform.position, transform.rotation);
 		gameObject.transform.parent = null;
         Destroy(gameObject);
         // Passes on the onDie listener from SetStartOnDie. Destroy takes effect at frame end, so
