@@ -107,8 +107,7 @@ public class AISpawner : MonoBehaviour {
 				}
 			}
 		}
-		GameObject spawnedObject = Instantiate(spawnObject, spawnPoint, myTransform.rotation);
-		return spawnedObject;
+		return Instantiate(spawnObject, spawnPoint, myTransform.rotation);
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class CoMScript : MonoBehaviour {
-	public Vector3 com=new Vector3(0,0,0);
+	public Vector3 com=Vector3.zero;
 	
 	void Start () {
 		// This replaces the centre of mass the Rigidbody computed. com is in the body's local

@@ -66,7 +66,7 @@ public class ComixText : MonoBehaviour {
 		}
 		go.transform.parent = t.gameObject.transform;
 		go.transform.localPosition = Vector3.zero;
-		go.transform.localScale = new Vector3 (1f, 1f, 1f);
+		go.transform.localScale = Vector3.one;
 		if (rSide != RSide.None) {
 			go.GetComponent<UISprite> ().SetAnchor (t.gameObject, 0, 0, 0, 0);
 			int a = 1;

@@ -42,7 +42,7 @@ public class DebugScript : MonoBehaviour {
 	void OnDrawGizmos () {
         foreach (GameObject go in GameObject.FindGameObjectsWithTag("SpawnObject")) {
             Gizmos.color = Color.yellow;
-            Gizmos.DrawCube(go.transform.position, new Vector3(1, 1, 1));
+            Gizmos.DrawCube(go.transform.position, Vector3.one);
             for (int i = 0; i < go.transform.childCount; i++) {
                 Gizmos.DrawSphere(go.transform.GetChild(i).transform.position, 1);
             }

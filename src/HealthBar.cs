@@ -29,14 +29,14 @@ public class HealthBar : MonoBehaviour
 		// Detached from its parent so that later rotation or scaling of the parent does not move
 		// the bar.
 		transform.parent = null;
-		transform.localScale = new Vector3 (1f, 1f, 1f);
+		transform.localScale = Vector3.one;
 		sh = a;
 		mt.GetChild (0).gameObject.SetActive (true);
 	}
 
 	public void SetStartAIHealth (int a)
 	{
-		transform.localScale = new Vector3 (1f, 1f, 1f);
+		transform.localScale = Vector3.one;
 		sh = a;
 		mt.GetChild (0).gameObject.SetActive (true);
 		hbRotation = true;
@@ -44,7 +44,7 @@ public class HealthBar : MonoBehaviour
 
 	public void SetStartGreenHealth (int a)
 	{
-		transform.localScale = new Vector3 (1f, 1f, 1f);
+		transform.localScale = Vector3.one;
 		sh = a;
 		mt.GetChild (0).gameObject.transform.localRotation = Quaternion.identity;
 		mt.GetChild (0).gameObject.SetActive (true);
@@ -53,7 +53,7 @@ public class HealthBar : MonoBehaviour
 
 	public void SetStartTargetHealth (int a)
 	{
-		transform.localScale = new Vector3 (1f, 1f, 1f);
+		transform.localScale = Vector3.one;
 		sh = a;
 		mt.GetChild (0).gameObject.transform.localRotation = Quaternion.identity;
 		mt.GetChild (0).gameObject.SetActive (true);

@@ -202,8 +202,7 @@ public class MyGameSaver : MonoBehaviour
 
         // With all upgrades bought, slot 0 keeps its saved value, defaulting to 0, and the other
         // four slots read as level 2.
-        bool b = BuyAllUpgr == 1;
-        if (!b)
+        if (BuyAllUpgr != 1)
         {
             c.cu[0] = PlayerPrefs.GetInt("car" + car + "w", -1);
             c.cu[1] = PlayerPrefs.GetInt("car" + car + "a", -1);
@@ -225,8 +224,7 @@ public class MyGameSaver : MonoBehaviour
     public static CarInfo GetSelectedCar(int car)
     {
         CarInfo c = new CarInfo();
-        bool b = BuyAllUpgr == 1;
-        if (!b)
+        if (BuyAllUpgr != 1)
         {
             c.cu[0] = PlayerPrefs.GetInt("car" + car + "ws", -1);
             c.cu[1] = PlayerPrefs.GetInt("car" + car + "as", -1);
