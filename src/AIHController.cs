@@ -233,10 +233,10 @@ public class AIHController : AICControllerBase
 			{
                 if (!getDamage)
 				{
-                    Quaternion dd = Quaternion.FromToRotation(Vector3.up, hit.normal);
+                    Quaternion hitRot = Quaternion.FromToRotation(Vector3.up, hit.normal);
 					// Offset 0.001 along the normal so the impact effect sits just off the
 					// surface.
-					PoolsManager.Spawn ("ImpactMetalH", hit.point + hit.normal * 0.001f, dd);
+					PoolsManager.Spawn ("ImpactMetalH", hit.point + hit.normal * 0.001f, hitRot);
 					aiTarget.SendMessage("ApplyDamage", aiDamage);
                     Debug.Log(aiDamage.ToString(), gameObject);
                 }

@@ -75,14 +75,14 @@ public class AIHSounds : MonoBehaviour {
     public void StartDetectSound()
     {
         detectSoundTime = Time.time;
-        int aa = Random.Range(0, detectSound.Length);
+        int g = Random.Range(0, detectSound.Length);
         // Played from a separate new GameObject at the enemy's position instead of the enemy's own
         // source.
-        AudioSource aaa = new GameObject { transform = { position = gameObject.transform.position } }.AddComponent<AudioSource>();
-        aaa.rolloffMode = AudioRolloffMode.Linear;
-        aaa.spatialBlend = 0.25f;
-        aaa.maxDistance = 50;
-        aaa.PlayOneShot(detectSound[aa]);
-        Destroy(aaa.gameObject, detectSound[aa].length);
+        AudioSource source = new GameObject { transform = { position = gameObject.transform.position } }.AddComponent<AudioSource>();
+        source.rolloffMode = AudioRolloffMode.Linear;
+        source.spatialBlend = 0.25f;
+        source.maxDistance = 50;
+        source.PlayOneShot(detectSound[g]);
+        Destroy(source.gameObject, detectSound[g].length);
     }
 }

@@ -65,14 +65,14 @@ public class AmmoHealthStation : MonoBehaviour {
 	{
 		GameObject playerCar = PlayerHealth.instance.gameObject;
 		
-		Rigidbody aaa = playerCar.GetComponent<Rigidbody>();
+		Rigidbody playerRigidbody = playerCar.GetComponent<Rigidbody>();
 		
 		playerCar.GetComponent<CarController>().Active(false);
 		
 		float t=0;
 		while(t<1f)
 		{
-			aaa.velocity = Vector3.zero;
+			playerRigidbody.velocity = Vector3.zero;
 			t+=Time.unscaledDeltaTime;
 			yield return null;
 		}

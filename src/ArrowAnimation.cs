@@ -11,15 +11,15 @@ public class ArrowAnimation : MonoBehaviour
 	{
 		const float y = 1f;
 		go = gameObject;
-		float aa = y + go.transform.position.y;
-		LeanTween.moveY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
+		float toY = y + go.transform.position.y;
+		LeanTween.moveY (go, toY, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 	}
 
 	public void MyStart (float y)
 	{
 		go = gameObject;
-		float aa = y + go.transform.localPosition.y;
-		LeanTween.moveLocalY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
+		float toY = y + go.transform.localPosition.y;
+		LeanTween.moveLocalY (go, toY, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 	}
 
 	/// <summary>
@@ -28,8 +28,8 @@ public class ArrowAnimation : MonoBehaviour
 	public void MyStartR (float y)
 	{
 		go = gameObject;
-		float aa = y + go.transform.localPosition.y;
-		LeanTween.moveLocalY (go, aa, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
+		float toY = y + go.transform.localPosition.y;
+		LeanTween.moveLocalY (go, toY, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ();
 		LeanTween.color (go, Color.red, 1f).setEase (LeanTweenType.easeInOutSine).setLoopPingPong ().delay = 1f;
 	}
 }

@@ -8,7 +8,7 @@ public class BtnStoreScript : MonoBehaviour {
 	public enum BuyItems{m1, m2, m3, m4, m, noads, allcars, allupgr, uammo};
 	public BuyItems mId;
 	public bool isCons=false;
-	bool btnSisabled=false;
+	bool btnDisabled=false;
 	
 	void Start()
 	{
@@ -126,12 +126,12 @@ public class BtnStoreScript : MonoBehaviour {
 	{
 		// The flag stops the fade from restarting. Each child is tweened to alpha 0.55 over 0.1
 		// seconds.
-		if(!btnSisabled)
+		if(!btnDisabled)
 		{
 		gameObject.GetComponent<UIButton>().enabled = false;
 		foreach(Transform t in gameObject.GetComponentsInChildren<Transform>())
 			TweenAlpha.Begin(t.gameObject,0.1f,0.55f);
-		btnSisabled = true;
+		btnDisabled = true;
 		}
 	}
 }

@@ -49,20 +49,20 @@ public class CollisionDamadeScript : MonoBehaviour {
 	public int GetCollisionDamage() {
 		// Uses only the speed along the car's own z axis. At 3 or below there is no damage; a
 		// speed of 10 with collisionDamage 1.5 gives 15.
-		float t1 = Mathf.Abs (playerRigidTransform.InverseTransformDirection (playerRigid.velocity).z);
-		if (t1 > 3) {
-			return (int)(t1 * collisionDamage);
+		float speed = Mathf.Abs (playerRigidTransform.InverseTransformDirection (playerRigid.velocity).z);
+		if (speed > 3) {
+			return (int)(speed * collisionDamage);
 		} else {
 			return 0;
 		}
 	}
-	public void HitSound(float t1) {
+	public void HitSound(float speed) {
 		if (!startPlaySound) {
-			t1 = Mathf.Abs(t1);
+			speed = Mathf.Abs(speed);
 			// The speed is clamped to the range damageVolume to 20, then divided by 20. A relative
 			// speed of 10 plays at volume 0.5, and even the softest hit plays at damageVolume/20.
-			t1 = Mathf.Clamp (t1, damageVolume, 20);
-			aSource.volume = t1 / 20f;
+			speed = Mathf.Clamp (speed, damageVolume, 20);
+			aSource.volume = speed / 20f;
 			StartCoroutine ("StartPlaySound");
 		}
 	}

@@ -9,22 +9,22 @@ public class ComixLocalization : MonoBehaviour {
 	}
 	static int cgl;
 	/// <summary>
-	/// Returns entry aa in the language read in Awake: 0 is English and 1 is Russian. Any other
+	/// Returns entry id in the language read in Awake: 0 is English and 1 is Russian. Any other
 	/// language code gives an empty string. With no instance present, the prefab is spawned from
 	/// Resources.
 	/// </summary>
-	public static string GetCL(int aa) {
+	public static string GetCL(int id) {
 		if (!cl) {
 			GameObject go = Instantiate (Resources.Load<GameObject> ("ComixLocalization"));
 			cl = go.GetComponent<ComixLocalization> ();
 		}
-		CLStruct t1 = cl.clList [aa];
+		CLStruct entry = cl.clList [id];
 		string c = string.Empty;
 		if (cgl == 0) {
-			c = t1.eng;
+			c = entry.eng;
 		}
 		if (cgl == 1) {
-			c = t1.ru;
+			c = entry.ru;
 		}
 		return c;
 	}

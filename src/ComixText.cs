@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ComixText : MonoBehaviour {
 
-	string t1;
+	string text;
 	public int cId;
 	public enum RSide{Left, Right, None, EffectY, EffectB}
 	public RSide rSide;
@@ -36,10 +36,10 @@ public class ComixText : MonoBehaviour {
 		if (Mathf.Abs(r) < 0.01f) {
 			r = (float)Screen.width / Screen.height;
 		}
-		t1 = ComixLocalization.GetCL (cId);
+		text = ComixLocalization.GetCL (cId);
 		UILabel t = GetComponentInChildren<UILabel>();
 		t.depth = 18;
-		t.text = t1;
+		t.text = text;
 		GameObject go;
 		if (rSide == RSide.None) {
 			go = Instantiate (Resources.Load<GameObject> ("CSprite2"));
@@ -47,7 +47,7 @@ public class ComixText : MonoBehaviour {
 			if (lineCount > 1) {
 				// Multi-line plain captions widen with their text: 40 characters give 40*7.5+50 =
 				// 350.
-				overflowWidthNone = (int)((t1.Length) * 7.5f);
+				overflowWidthNone = (int)((text.Length) * 7.5f);
 				overflowWidthNone += 50;
 			}
 			t.overflowWidth = overflowWidthNone;
@@ -55,7 +55,7 @@ public class ComixText : MonoBehaviour {
 			go = Instantiate (Resources.Load<GameObject> ("CSprite1"));
 			// Bubble width is 150 plus 1.5 per character, so 40 characters give 210. A rotated
 			// bubble (r180) adds 25.
-			t.overflowWidth = 150 + (int)((t1.Length) * 1.5f);
+			t.overflowWidth = 150 + (int)((text.Length) * 1.5f);
 			if (r180) {
 				t.overflowWidth += 25;
 			}
@@ -94,11 +94,11 @@ public class ComixText : MonoBehaviour {
 		// Scales the placed position by the aspect ratio relative to 1.33. A 1.78 screen moves it
 		// out by about 1.34x.
 		gameObject.transform.localPosition *= (r/1.33f);
-		t1 = ComixLocalization.GetCL (cId);
+		text = ComixLocalization.GetCL (cId);
 		UILabel t = GetComponentInChildren<UILabel>();
 		t.overflowWidth = 500;
 		t.modifier = UILabel.Modifier.ToUppercase;
-		t.text = t1;
+		t.text = text;
 		t.transform.localPosition = Vector3.zero;
 		t.fontSize = 44;
 		t.bitmapFont = comixEffectFont;

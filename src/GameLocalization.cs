@@ -15,13 +15,13 @@ public class GameLocalization : MonoBehaviour {
 	/// <summary>
 	/// Language codes 0 to 3 map to eng, ru, de and ch. Any other code gives an empty string.
 	/// </summary>
-	public static string GetCL(int aa) {
+	public static string GetCL(int id) {
 		if (!cl) {
 			GameObject go = Instantiate (Resources.Load<GameObject> ("GameLocalization"));
 			cl = go.GetComponent<GameLocalization> ();
 		}
 		int cgl = MyGameSaver.CLanguage;
-		Cl a = cl.clList [aa];
+		Cl a = cl.clList [id];
 		string c = string.Empty;
 		if (cgl == 0) {
 			c = a.eng;
@@ -40,11 +40,11 @@ public class GameLocalization : MonoBehaviour {
 	/// <summary>
 	/// Joins eng, ru and de with newlines. ch is left out.
 	/// </summary>
-	public static string GetAll(int aa) {
+	public static string GetAll(int id) {
 		if (!cl) {
 			cl = Resources.Load<GameObject> ("GameLocalization").GetComponent<GameLocalization> ();
 		}
-		Cl a = cl.clList [aa];
+		Cl a = cl.clList [id];
 		string c = string.Empty;
 		c += a.eng;
 		c += "\n";

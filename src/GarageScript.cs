@@ -102,11 +102,11 @@ public class GarageScript : MonoBehaviour
 		/// Level index 0 gives L1 and 1 gives L2. Any other value, including negatives and values
 		/// above 2, gives L3.
 		/// </summary>
-		public UpgrItem GetUItem (int aa)
+		public UpgrItem GetUItem (int level)
 		{
-			if (aa == 0) {
+			if (level == 0) {
 				return L1;
-			} else if (aa == 1) {
+			} else if (level == 1) {
 				return L2;
 			} else {
 				return L3;

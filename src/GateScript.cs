@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GateScript : MonoBehaviour
 {
-	private bool a, c;
+	private bool moving, opening;
 	public float x = 10f, speed = 10f;
-	private float aaa;
+	private float slid;
 	private Transform gTransform;
 	private AudioSource asource;
 	
@@ -20,18 +20,18 @@ public class GateScript : MonoBehaviour
 	// Update is called once per frame
 	public void Update ()
 	{
-		// aaa tracks how far the gate has slid, between 0 and |x|. Once a movement has started,
+		// slid tracks how far the gate has moved, between 0 and |x|. Once a movement has started,
 		// the gate keeps moving toward open or closed each frame.
-		if (a) {
-			float aa = Mathf.Abs (x);
-			if (c) {
-				if (aaa < aa) {
-					aaa += Time.deltaTime * speed;
+		if (moving) {
+			float open = Mathf.Abs (x);
+			if (opening) {
+				if (slid < open) {
+					slid += Time.deltaTime * speed;
 					gTransform.Translate (speed * Time.deltaTime, 0, 0);
 				}
 			} else {
-				if (aaa > 0f) {
-					aaa += Time.deltaTime * -speed;
+				if (slid > 0f) {
+					slid += Time.deltaTime * -speed;
 					gTransform.Translate (-speed * Time.deltaTime, 0, 0);
 				}
 			}
@@ -56,8 +56,8 @@ public class GateScript : MonoBehaviour
 	
 	public void OpenGate ()
 	{
-		a = true;
-		c = true;
+		moving = true;
+		opening = true;
 		if (asource.isPlaying) {
 			asource.Pause ();
 		}
@@ -67,7 +67,7 @@ public class GateScript : MonoBehaviour
 	
 	public void CloseGate ()
 	{
-		c = false;
+		opening = false;
 		if (asource.isPlaying) {
 			asource.Pause ();
 		}

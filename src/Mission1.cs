@@ -22,12 +22,12 @@ public class Mission1 : MissionBase
 	public override void StartMission ()
 	{
 		AISpawner.instance.AddSpawnPoint (ais);
-		var containter = ais.transform;
-		c = containter.childCount;
+		var container = ais.transform;
+		c = container.childCount;
 		// GetChild(0) is read each time because each child is un-parented, which moves the next
 		// child to index 0.
 		for (int i = 0; i < c; i++) {
-			var e = containter.GetChild (0).gameObject;
+			var e = container.GetChild (0).gameObject;
 			e.transform.parent = null;
 			var ep = e.GetComponent<ZType> ().ActivateZ ();
 			ep.GetComponent<AIController> ().onDie.AddListener (OnDieAI);

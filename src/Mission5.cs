@@ -100,9 +100,9 @@ public class Mission5 : MissionBase
 					Invoke ("WAction", 5f);
 				} else {
 					wa = true;
-					float ff = womanSounds [1].length + 5f;
+					float delay = womanSounds [1].length + 5f;
 					woman.GetComponent<AudioSource> ().PlayOneShot (womanSounds [1]);
-					Invoke ("WAction", ff);
+					Invoke ("WAction", delay);
 				}
 
 			} else {

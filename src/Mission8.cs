@@ -48,11 +48,11 @@ public class Mission8 : MissionBase
 		// indexing by i would skip every other enemy.
 		for (int i = 0; i < c; i++)
 		{
-			GameObject ff = t.GetChild(0).gameObject;
-			ff.transform.parent = null;
+			GameObject child = t.GetChild(0).gameObject;
+			child.transform.parent = null;
 			// The first escort death starts the reinforcement waves; the escort count c is not
 			// used to finish the mission.
-			ff.GetComponent<ZType>().ActivateZ().GetComponent<AIController>().onDie.AddListener(StartSpawnAI);
+			child.GetComponent<ZType>().ActivateZ().GetComponent<AIController>().onDie.AddListener(StartSpawnAI);
 		}
 		
 		transform.Find("MapObjects").gameObject.SetActive(false);

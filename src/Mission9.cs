@@ -58,19 +58,19 @@ public class Mission9 : MissionBase
 		// down.
 		for (int i = 0; i < c1; i++)
 		{
-			GameObject ff = t.GetChild(0).gameObject;
-			ff.transform.parent = null;
+			GameObject child = t.GetChild(0).gameObject;
+			child.transform.parent = null;
 			
-			GameObject dd = ff.GetComponent<ZType>().ActivateZ();
+			GameObject ai = child.GetComponent<ZType>().ActivateZ();
 			// A group can hold ground units with AIController or, failing that, AIHController; one
 			// of the two must be present.
-			if (dd.GetComponent<AIController>())
+			if (ai.GetComponent<AIController>())
 			{
-				dd.GetComponent<AIController>().onDie.AddListener(OnDieAI1);
+				ai.GetComponent<AIController>().onDie.AddListener(OnDieAI1);
 			}
 			else
 			{
-				dd.GetComponent<AIHController>().onDie.AddListener(OnDieAI1);
+				ai.GetComponent<AIHController>().onDie.AddListener(OnDieAI1);
 			}
 		}
 		
@@ -79,17 +79,17 @@ public class Mission9 : MissionBase
 		
 		for (int i = 0; i < c2; i++)
 		{
-			GameObject ff = t.GetChild(0).gameObject;
-			ff.transform.parent = null;
+			GameObject child = t.GetChild(0).gameObject;
+			child.transform.parent = null;
 			
-			GameObject dd = ff.GetComponent<ZType>().ActivateZ();
-			if (dd.GetComponent<AIController>())
+			GameObject ai = child.GetComponent<ZType>().ActivateZ();
+			if (ai.GetComponent<AIController>())
 			{
-				dd.GetComponent<AIController>().onDie.AddListener(OnDieAI2);
+				ai.GetComponent<AIController>().onDie.AddListener(OnDieAI2);
 			}
 			else
 			{
-				dd.GetComponent<AIHController>().onDie.AddListener(OnDieAI2);
+				ai.GetComponent<AIHController>().onDie.AddListener(OnDieAI2);
 			}
 		}
 	}

@@ -36,9 +36,9 @@ public class MissionAdditive : MissionBase
 		// GetChild(0) is taken each time because unparenting the child reindexes the rest.
 		for (int i = 0; i < c; i++)
 		{
-			GameObject ff = t.GetChild(0).gameObject;
-			ff.transform.parent = null;
-			ff.GetComponent<ZType>().ActivateZ().GetComponent<AICControllerBase>().onDie.AddListener(OnDieAI);
+			GameObject child = t.GetChild(0).gameObject;
+			child.transform.parent = null;
+			child.GetComponent<ZType>().ActivateZ().GetComponent<AICControllerBase>().onDie.AddListener(OnDieAI);
 		}
 		
 		transform.Find("MapObjects").gameObject.SetActive(false);

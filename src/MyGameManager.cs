@@ -8,7 +8,7 @@ public class MyGameManager : MonoBehaviour
     public bool mStart;
     private int cMissionId;
     public GameObject currentMission;
-    private bool d;
+    private bool missionsHidden;
     [Header("Spawn")]
     public GameObject despawnerGameObject;
 
@@ -112,7 +112,7 @@ public class MyGameManager : MonoBehaviour
 
             // Missions start hidden only on the first refresh; later refreshes must keep what
             // HideMissionsExcept and ShowAllMissions turned on.
-            if (!d)
+            if (!missionsHidden)
             {
                 missionGameObject.SetActive(false);
             }
@@ -127,7 +127,7 @@ public class MyGameManager : MonoBehaviour
                 sceneMissionsList.Add(missionGameObject);
         }
         // Set after the loop so that every child of the first pass gets hidden.
-        d = true;
+        missionsHidden = true;
     }
 
     public void HideMissionsExcept(int m)
@@ -242,7 +242,7 @@ public class MyGameManager : MonoBehaviour
     {
         // The loading panel covers the screen while the car is held still.
         FindObjectOfType<MyLevelLoader>().loadingPanel.SetActive(true);
-        Rigidbody aaa = playerCar.GetComponent<Rigidbody>();
+        Rigidbody playerRigidbody = playerCar.GetComponent<Rigidbody>();
         playerCar.GetComponent<CarController>().Active(false);
 
         float t = 0;
@@ -252,7 +252,7 @@ public class MyGameManager : MonoBehaviour
         {
             // Velocity is cleared every frame so physics cannot carry the car away from the start
             // point.
-            aaa.velocity = Vector3.zero;
+            playerRigidbody.velocity = Vector3.zero;
             t += Time.unscaledDeltaTime;
 
             yield return null;
@@ -279,9 +279,9 @@ public class MyGameManager : MonoBehaviour
         // The coroutine starts first and the car is moved in the same frame, so the move happens
         // while the car is frozen.
         instance.StartCoroutine("StopPlayer");
-        Transform StartPoint = StartPointScript.GetStartPoint();
-        instance.playerCar.transform.position = StartPoint.position;
-        instance.playerCar.transform.rotation = StartPoint.rotation;
+        Transform startPoint = StartPointScript.GetStartPoint();
+        instance.playerCar.transform.position = startPoint.position;
+        instance.playerCar.transform.rotation = startPoint.rotation;
         PlayerHealth.instance.RestartHealth();
     }
 }

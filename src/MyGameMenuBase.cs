@@ -124,12 +124,12 @@ public abstract class MyGameMenuBase : MonoBehaviour
             // are on resume.
             aus.Clear();
             Debug.Log(aus.Count);
-            foreach (AudioSource aai in FindObjectsOfType<AudioSource>())
+            foreach (AudioSource source in FindObjectsOfType<AudioSource>())
             {
-                if (aai.isPlaying)
+                if (source.isPlaying)
                 {
-                    aus.Add(aai);
-                    aai.mute = true;
+                    aus.Add(source);
+                    source.mute = true;
                 }
             }
         }
@@ -141,12 +141,12 @@ public abstract class MyGameMenuBase : MonoBehaviour
                 joystick.SetActive(true);
             }
 
-            foreach (AudioSource aq in aus)
+            foreach (AudioSource source in aus)
             {
                 // A source destroyed during the pause is skipped.
-                if (aq)
+                if (source)
                 {
-                    aq.mute = false;
+                    source.mute = false;
                 }
 
             }

@@ -41,12 +41,12 @@ public class PlayerHealth : MonoBehaviour
     public void MyStart()
     {
         aSource = GetComponent<AudioSource>();
-        int _currentHealth = MyGameSaver.LoadCHealth(MyGameSaver.PlayerCCar);
+        int savedHealth = MyGameSaver.LoadCHealth(MyGameSaver.PlayerCCar);
 
-        if (_currentHealth < 1)
+        if (savedHealth < 1)
             currentHealth = health;
         else
-            currentHealth = _currentHealth;
+            currentHealth = savedHealth;
 
         MyGameMenu.SetHealth(currentHealth);
 

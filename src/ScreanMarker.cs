@@ -86,11 +86,11 @@ public class ScreanMarker : MonoBehaviour {
 			Destroy (scrGameObject);
 		}
 	}
-	void SetA(bool aa){
+	void SetA(bool active){
 		// Skips SetActive when the state is unchanged, since Update calls this every frame.
-		if (aa == _setA)return;
-		scrGameObject.SetActive(aa);
-		_setA=aa;
+		if (active == _setA)return;
+		scrGameObject.SetActive(active);
+		_setA=active;
 	}
 	//метод расставляющий маркеры
 	public void SetMarker (Transform location)

@@ -5,24 +5,24 @@ using UnityEngine;
 /// </summary>
 public class ShadowScripr : MonoBehaviour
 {
-    private Transform pTranfsorm;
+    private Transform pTransform;
 
-    private Transform myTranfsorm;
+    private Transform myTransform;
 
     // Use this for initialization
     private void Start()
     {
-        myTranfsorm = transform;
+        myTransform = transform;
 
-        pTranfsorm = FindObjectOfType<PlayerHealth>().gameObject.transform;
+        pTransform = FindObjectOfType<PlayerHealth>().gameObject.transform;
     }
 
 
     // Update is called once per frame
     private void Update()
     {
-        myTranfsorm.position = pTranfsorm.position;
+        myTransform.position = pTransform.position;
 
-        myTranfsorm.rotation = Quaternion.Euler(0, pTranfsorm.rotation.eulerAngles.y, 0);
+        myTransform.rotation = Quaternion.Euler(0, pTransform.rotation.eulerAngles.y, 0);
     }
 }

@@ -11,17 +11,17 @@ public class ZType : MonoBehaviour
 
     public List<GameObject> zList;
 
-    private bool a;
-    private UnityAction aa;
+    private bool activated;
+    private UnityAction startOnDie;
     private Transform myTransform;
     private Transform playerTransform;
-    private bool setAa;
+    private bool hasStartOnDie;
     private float spawnDistance = 50;
 
     private void Start()
     {
         // Skips polling if ActivateZ already ran before Start.
-        if (a) return;
+        if (activated) return;
 		spawnDistance = MyGameManager.instance.spawnDistance;
         myTransform = transform;
         playerTransform = PlayerHealth.instance.transform;
@@ -31,13 +31,13 @@ public class ZType : MonoBehaviour
 
     public GameObject ActivateZ()
     {
-        a = true;
+        activated = true;
         GameObject g = Instantiate(zList[Random.Range(0, zList.Count)], transform.position, transform.rotation);
 		gameObject.transform.parent = null;
         Destroy(gameObject);
         // Passes on the onDie listener from SetStartOnDie. Destroy takes effect at frame end, so
         // this line still runs.
-        if (setAa) g.GetComponent<AICControllerBase>().onDie.AddListener(aa);
+        if (hasStartOnDie) g.GetComponent<AICControllerBase>().onDie.AddListener(startOnDie);
         return g;
     }
 
@@ -51,9 +51,9 @@ public class ZType : MonoBehaviour
 		else Invoke("CheckSpawn", 1);
 	}
 
-    public void SetStartOnDie(UnityAction aaa)
+    public void SetStartOnDie(UnityAction onDie)
     {
-        setAa = true;
-        aa = aaa;
+        hasStartOnDie = true;
+        startOnDie = onDie;
     }
 }
